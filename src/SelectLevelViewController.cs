@@ -1,0 +1,14 @@
+using UnityEngine;
+using DG.Tweening;
+
+/// <summary>
+/// Holds no logic yet; Init exists so the manager can call it after preload.
+/// </summary>
+public class SelectLevelViewController : BaseView
+{
+    // Use this for initialization
+
+    public void Init()
+    {
+    }
+}
