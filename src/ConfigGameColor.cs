@@ -75,6 +75,7 @@ public class ConfigGameColor
             new Color(98f/255, 215f/255, 225f/255, 1.0f), 
             HexToColor("61b409ff")                                   
         };
+        m_shoesColors = m_clothColors;
     }
 
     string ColorToHex(Color32 color)
@@ -119,8 +120,7 @@ public class ConfigGameColor
     }
 
     /// <summary>
-    /// m_shoesColors is never assigned in the constructor, so reading its Length throws until an
-    /// array is set.
+    /// 0-based, and it reads the cloth palette. Out-of-range values return black.
     /// </summary>
     public Color GetShoesColor(int index)
     {

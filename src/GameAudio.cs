@@ -264,6 +264,11 @@ public class GameAudio
         AudioManager.Instance.PlayBgMusic(bgMusicPath, true);
     }
 
+    public void PlayMenuMusic(bool loop)
+    {
+        AudioManager.Instance.PlayBgMusic(m_subjectBgMusices[0], loop);
+    }
+
     /// <summary>
     /// Needed so that PlayVO(int) binds here rather than to the optional-parameter overload.
     /// </summary>

@@ -53,12 +53,12 @@ public class GameConfig
     /// </summary>
     static GameConfig()
     {
-        // Story has no entry, so GASceneName(SceneName.Story) throws KeyNotFoundException.
         m_sceneNames = new System.Collections.Generic.Dictionary<SceneName, string>();
         // Launch maps to "torvilor_studio". Every name is m_moldName plus a suffix, so changing
         // m_moldName renames them all.
         m_sceneNames.Add(SceneName.Launch, m_moldName + "_studio");
         m_sceneNames.Add(SceneName.Home, m_moldName + "_home");
+        m_sceneNames.Add(SceneName.Story, m_moldName + "_noncore_story");
         m_sceneNames.Add(SceneName.SelectMode, m_moldName + "_noncore_selectmode");
         m_sceneNames.Add(SceneName.Map, m_moldName + "_noncore_map");
         m_sceneNames.Add(SceneName.SelectCharater, m_moldName + "_noncore_selectcharater");

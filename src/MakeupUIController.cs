@@ -91,11 +91,11 @@ public class MakeupUIController : BaseView
 		switch (GameState.Instance.GetMode())
 		{
 		case GameState.Mode.Free:
-			m_menuList.ShowFinishBtn(isShow: true);
+			m_menuList.ShowFinishBtn(show: true);
 			break;
 		case GameState.Mode.Level:
-			m_menuList.ShowBackBtn(isShow: true);
-			m_menuList.ShowFinishBtn(isShow: false);
+			m_menuList.ShowBackBtn(show: true);
+			m_menuList.ShowFinishBtn(show: false);
 			break;
 		}
 		// Eyebrow and eyelash start on texture 1 and record index 1, so a match has a value before
@@ -227,11 +227,11 @@ public class MakeupUIController : BaseView
 		// The next button shows only on the last page of the bench.
 		if (pageView.currentPage == pageView.totalPage)
 		{
-			m_menuList.ShowNextBtn(isShow: true);
+			m_menuList.ShowNextBtn(show: true);
 		}
 		else
 		{
-			m_menuList.ShowNextBtn(isShow: false);
+			m_menuList.ShowNextBtn(show: false);
 		}
 	}
 

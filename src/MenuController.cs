@@ -245,7 +245,7 @@ public class MenuController : BaseView
 		{
 			// Leaving a level asks first; the map loads only when the left popup button is
 			// pressed.
-			LeavePagePopupController leavePopup = LeavePagePopupController.Show<LeavePagePopupController>("LeavePagePopup",null);
+			ResetDesignPopupController leavePopup = ResetDesignPopupController.Show<ResetDesignPopupController>("LeavePagePopup",null);
 			leavePopup.SetLeftClickCallback(() => Loading.Create("Map", 1f));
 		}
 	}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The rate-us popup that the menu opens; its button closes it.
+/// </summary>
+public class RateUsPopUp : BasePopUp
+{
+}

@@ -1,0 +1,11 @@
+// Stands in for iTween's path component (iTweenPath): a named path whose nodes, in world
+// positions, are set up in the scene, and how many of them there are (nodeCount).
+using System.Collections.Generic;
+using UnityEngine;
+
+public class iTweenPath : MonoBehaviour
+{
+    public string pathName = "";
+    public int nodeCount;
+    public List<Vector3> nodes = new List<Vector3>();
+}
