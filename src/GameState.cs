@@ -96,6 +96,7 @@ public class GameState
             if (s_instance == null)
             {
                 s_instance = new GameState();
+                s_instance.ClearTargetIndexs();
                 s_instance.SetMatchInitIndexs(Charater.Charater1);
                 s_instance.SetMatchCustomIndexsSameToInitIndexs();
             }
@@ -163,13 +164,18 @@ public class GameState
     /// </summary>
     public void SetTargetIndexs(Level level)
     {
-        for (int i = 0; i < m_targetIndexs.Length; i++)
-        {
-            m_targetIndexs[i] = None;
-        }
+        ClearTargetIndexs();
         for (int i = 0; i < s_targetTypes.Length; i++)
         {
             m_targetIndexs[(int)s_targetTypes[i]] = s_levelTargets[(int)level - 1, i];
+        }
+    }
+
+    void ClearTargetIndexs()
+    {
+        for (int i = 0; i < m_targetIndexs.Length; i++)
+        {
+            m_targetIndexs[i] = None;
         }
     }
 

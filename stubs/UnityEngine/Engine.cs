@@ -324,7 +324,12 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene { public string name; }
+    public struct Scene
+    {
+        public string name;
+        /// <summary>The root objects: the open scene's and those kept across loads.</summary>
+        public GameObject[] GetRootGameObjects() => Engine.objects.Where(o => o.live && o.transform.parent == null).ToArray();
+    }
 
     public class AsyncOperation : YieldInstruction { }
 
