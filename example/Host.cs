@@ -102,6 +102,8 @@ public static class Host
         if (image != null) text += $", sprite {image.sprite?.name ?? "none"}, color {image.color}";
         var raw = go.GetComponent<RawImage>();
         if (raw != null) text += $", texture {raw.texture?.name ?? "none"}";
+        var painter = go.GetComponent<RenderTexturePainter>();
+        if (painter != null) text += $", painted {painter.m_paintedShare:P0}";
         return text;
     }
 

@@ -54,10 +54,17 @@ static partial class Scenes
         Canvas("BlushPaintCanvas", ex, 0, 0.4f, 1.8f, 0.4f);
         Canvas("FacePaintCanvas", ex, 0, 0.6f, 2, 1);
         Canvas("lipPaintCanvas", ex, 0, 0, 0.6f, 0.3f);
-        Points("EyeshadowZone", ex, -0.5f, 0.9f, -0.2f, 0.9f, 0.2f, 0.9f, 0.5f, 0.9f).gameObject.AddComponent<BoxCollider2D>().size = new Vector2(1.4f, 0.4f);
-        Points("LipZone", ex, -0.25f, 0, -0.1f, 0, 0.1f, 0, 0.25f, 0).gameObject.AddComponent<BoxCollider2D>().size = new Vector2(0.6f, 0.3f);
+        Zone("EyeshadowZone", ex, 0.9f, 1.4f, 0.4f);
+        Zone("LipZone", ex, 0, 0.6f, 0.3f);
         Points("SaveImageZone", makeup, -2.5f, 3, 2.5f, -3);
         return dressup;
+    }
+
+    /// <summary>A zone collider with four points across it that a tool walks through.</summary>
+    static void Zone(string name, Transform parent, float y, float w, float h)
+    {
+        var zone = Box(name, parent, 0, y, w, h).transform;
+        for (int i = 0; i < 4; i++) Go("p" + (i + 1), zone, w * (i / 3f - 0.5f) * 0.8f, 0);
     }
 
     static void Canvas(string name, Transform parent, float x, float y, float w, float h) =>

@@ -15,7 +15,8 @@ public class RenderTexturePainter : MonoBehaviour
 
     public Texture sourceTexture;
     /// <summary>
-    /// A canvas that inits itself starts blank; a copy carried to the next scene keeps its paint.
+    /// A canvas that inits itself is set up blank when it starts, unless it is already set up: a
+    /// copy carried to the next scene keeps its paint.
     /// </summary>
     public bool isAutoInit = true;
     /// <summary>
@@ -23,13 +24,13 @@ public class RenderTexturePainter : MonoBehaviour
     /// </summary>
     public Vector2 size = new Vector2(2, 2);
     public float brushRadius = 0.3f;
-    public Texture[] m_cells = new Texture[GridSize * GridSize];
+    public Texture[] m_cells;
     public float m_paintedShare;
     public PaintEvent onPainted = new PaintEvent();
 
     void Start()
     {
-        if (isAutoInit)
+        if (isAutoInit && m_cells == null)
         {
             ClearCanvas();
         }
@@ -43,6 +44,10 @@ public class RenderTexturePainter : MonoBehaviour
 
     public void ShowScribbleComplete()
     {
+        if (m_cells == null)
+        {
+            ClearCanvas();
+        }
         for (int i = 0; i < m_cells.Length; i++)
         {
             m_cells[i] = sourceTexture;
@@ -61,6 +66,10 @@ public class RenderTexturePainter : MonoBehaviour
     /// </summary>
     public void Paint(Vector3 world, Texture texture)
     {
+        if (m_cells == null)
+        {
+            ClearCanvas();
+        }
         Vector3 origin = transform.position - new Vector3(size.x / 2, size.y / 2, 0);
         for (int i = 0; i < m_cells.Length; i++)
         {
