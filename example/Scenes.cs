@@ -109,7 +109,8 @@ static partial class Scenes
         scroll.m_blocks = new GroundScrollBlock[3];
         for (int i = 0; i < 3; i++)
         {
-            var block = Add<GroundScrollBlock>("Ground" + (i + 1), ground, 5.12f * i);
+            // Named so that a tap on the ground is no land's "Click_<n>" to MapViewController.OnClick.
+            var block = Add<GroundScrollBlock>("Block_" + "ABC"[i], ground, 5.12f * i);
             block.gameObject.layer = 8;
             block.m_blockIndex = i;
             Spr("bg", block.transform, 2.56f);

@@ -52,6 +52,7 @@ public class IapPopup : BasePopUp
             if (paid)
             {
                 OnPurchased(type);
+                Close();
             }
         });
     }
