@@ -78,18 +78,19 @@ public static class Host
         Engine.Step();
     }
 
+    /// <summary>Drags from an object to where the target is when the drag starts.</summary>
     public static void Drag(GameObject from, GameObject to)
     {
-        Vector2 start = ScreenPoint(from);
+        Vector2 start = ScreenPoint(from), end = ScreenPoint(to);
         Engine.SetPointer(start, true);
         Engine.Step();
         for (int i = 1; i <= DragFrames; i++)
         {
-            Engine.SetPointer(start + (ScreenPoint(to) - start) * ((float)i / DragFrames), true);
+            Engine.SetPointer(start + (end - start) * ((float)i / DragFrames), true);
             Engine.Step();
         }
         Engine.Step();
-        Engine.SetPointer(ScreenPoint(to), false);
+        Engine.SetPointer(end, false);
         Engine.Step();
     }
 
