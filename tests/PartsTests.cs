@@ -206,12 +206,14 @@ public class PartsTests
     });
 
     [Fact]
-    public void MapLightsFadeOneAtATime() => Fresh.Run(() =>
+    public void MapLightsFadeOutAndBackIn() => Fresh.Run(() =>
     {
         Start("Map", 0.6f);
         var lights = Find("Lights").GetComponentsInChildren<SpriteRenderer>();
-        Assert.Single(lights, l => l.color.a < 0.1f);
+        Assert.Contains(lights, l => l.color.a < 0.1f);
         Wait(1);
         Assert.All(lights, l => Assert.True(l.color.a > 0.9f));
+        Wait(2.2f);
+        Assert.Contains(lights, l => l.color.a < 0.9f);
     });
 }
