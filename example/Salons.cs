@@ -140,6 +140,13 @@ static partial class Scenes
         return bar;
     }
 
+    static void SalonParticles(GamePageManager page)
+    {
+        page.quanpingParticle = Particle("QuanpingParticle", page.transform);
+        page.quanpingsmallParticle = Particle("QuanpingSmallParticle", page.transform);
+        page.levelfinishParticle = Particle("LevelFinishParticle", page.transform);
+    }
+
     static void Hair()
     {
         var canvas = CameraAndCanvas();
@@ -189,9 +196,7 @@ static partial class Scenes
         var page = Page<HairManager>("HairManager");
         page.viewController = view;
         page.uiController = ui;
-        page.quanpingParticle = Particle("QuanpingParticle", page.transform);
-        page.quanpingsmallParticle = Particle("QuanpingSmallParticle", page.transform);
-        page.levelfinishParticle = Particle("LevelFinishParticle", page.transform);
+        SalonParticles(page);
     }
 
     static void Makeup()
@@ -240,8 +245,6 @@ static partial class Scenes
         var page = Page<MakeupManager>("MakeupManager");
         page.viewController = view;
         page.uiController = ui;
-        page.quanpingParticle = Particle("QuanpingParticle", page.transform);
-        page.quanpingsmallParticle = Particle("QuanpingSmallParticle", page.transform);
-        page.levelfinishParticle = Particle("LevelFinishParticle", page.transform);
+        SalonParticles(page);
     }
 }

@@ -85,7 +85,7 @@ static partial class Scenes
         menu.m_btnShop = Btn("ButtonIAP", t, 50, 320, () => menu.OnClickButton("ButtonIAP"), 80, 80);
         menu.m_btnCamera = Btn("ButtonCamera", t, -50, 320, () => menu.OnClickButton("ButtonCamera"), 80, 80);
         menu.m_btnBack = Btn("ButtonBack", t, 450, 100, () => { menu.OnClickButton("ButtonBack"); onBack?.Invoke(); }, 80, 80);
-        menu.m_btnMap = Btn("ButtonMap", t, 450, -320, () => menu.OnClickButton("ButtonMap"), 80, 80);
+        menu.m_btnMap = Btn("ButtonMap", t, 450, -220, () => menu.OnClickButton("ButtonMap"), 80, 80);
         menu.m_btnFinish = Btn("ButtonFinish", t, 450, -320, () => onFinish?.Invoke(), 80, 80);
         menu.m_btnNext = Btn("ButtonNext", t, 350, -320, () => onNext?.Invoke(), 80, 80);
         if (inMap)

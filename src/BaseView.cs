@@ -37,8 +37,7 @@ public class BaseView : BasePageManager
     public IEnumerator LoadSpriteAndReplaceFadeIn(string url, SpriteRenderer target, Action<Texture2D> callback)
     {
         Texture2D texture = null;
-        yield return LoadTexture(url, (obj) => texture = obj);
-        target.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+        yield return LoadSpriteAndReplace(url, target, (obj) => texture = obj);
         Color color = target.color;
         color.a = 0;
         target.color = color;

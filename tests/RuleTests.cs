@@ -147,6 +147,23 @@ public class RuleTests
     });
 
     [Fact]
+    public void PaidShopUnlocksContentsAndHidesItself() => Fresh.Run(() =>
+    {
+        Start("Makeup", 2);
+        Assert.True(Get<ToolIconButton>("BrowIcons/5").m_locked);
+        Click("ButtonList", 1);
+        Click("ButtonIAP", 1);
+        PluginManager.Instance.purchaseAnswer = true;
+        Click("IapPopup/Buy", 1);
+        Assert.True(Logged("ads removed"));
+        Assert.False(Find("ButtonIAP").activeSelf);
+        Assert.False(Get<ToolIconButton>("BrowIcons/5").m_locked);
+        Start("Hair", 2);
+        Click("Decorations", 2);
+        Assert.False(Get<ToolIconButton>("FacepaintIcons/5").m_locked);
+    });
+
+    [Fact]
     public void NextShowsOnTheBenchesLastPageOnly() => Fresh.Run(() =>
     {
         Start("Hair", 2);
