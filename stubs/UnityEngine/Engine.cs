@@ -93,7 +93,6 @@ namespace UnityEngine
             LoadPendingScene();
             Time.time += deltaTime;
             Time.deltaTime = deltaTime;
-            Time.frameCount++;
             Input.BeginFrame();
             EventSystems.EventSystem.Process();
             foreach (var b in behaviours.ToList())
@@ -211,14 +210,11 @@ namespace UnityEngine
     {
         public static float time;
         public static float deltaTime;
-        public static int frameCount;
     }
 
     public static class Debug
     {
         public static void Log(object message) => Engine.Log(message?.ToString());
-        public static void LogWarning(object message) => Engine.Log("warning: " + message);
-        public static void LogError(object message) => Engine.Log("error: " + message);
     }
 
     public static class Application

@@ -45,7 +45,7 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1, 1);
         public override Bounds bounds
         {
             get
@@ -93,10 +93,9 @@ namespace UnityEngine
     {
         public Texture2D texture;
         public Rect rect;
-        public Vector2 pivot;
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) =>
-            new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture.name };
+            new Sprite { texture = texture, rect = rect, name = texture.name };
 
         internal static Sprite Placeholder(string path)
         {
@@ -110,7 +109,6 @@ namespace UnityEngine
         readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
         public Material() { name = "Material"; }
         public void SetTexture(string propertyName, Texture texture) => textures[propertyName] = texture;
-        public Texture GetTexture(string propertyName) => textures.TryGetValue(propertyName, out var t) ? t : null;
     }
 
     public class TextAsset : Object
@@ -127,13 +125,10 @@ namespace UnityEngine
         public int sortingOrder;
     }
 
-    public enum SpriteDrawMode { Simple, Sliced, Tiled }
-
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public SpriteDrawMode drawMode;
         Vector2? m_size;
 
         public Vector2 size
@@ -156,14 +151,12 @@ namespace UnityEngine
     {
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public void SetBool(string name, bool value) => bools[name] = value;
-        public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
     }
 
     public class ParticleSystem : Component
     {
         public bool isPlaying;
-        public int playCount;
-        public void Play() { isPlaying = true; playCount++; }
+        public void Play() => isPlaying = true;
         public void Stop() { isPlaying = false; }
     }
 

@@ -160,9 +160,6 @@ namespace UnityEngine
         public static GameObject FindGameObjectWithTag(string tag) =>
             Engine.objects.FirstOrDefault(o => o.live && o.tag == tag && o.activeInHierarchy);
 
-        public static GameObject Find(string name) =>
-            Engine.objects.FirstOrDefault(o => o.live && o.name == name && o.activeInHierarchy);
-
         internal GameObject CloneHierarchy(Dictionary<Object, Object> map, Transform parent)
         {
             var copy = new GameObject(name, transform is RectTransform ? new[] { typeof(RectTransform) } : new Type[0]);
@@ -195,7 +192,6 @@ namespace UnityEngine
         public GameObject gameObject => gameObjectValue;
         public Transform transform => gameObjectValue?.transform;
         public override string name { get => gameObjectValue?.name; set => gameObjectValue.name = value; }
-        public string tag => gameObject.tag;
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
@@ -239,7 +235,6 @@ namespace UnityEngine
             set => localPosition = m_parent == null ? value : m_parent.InverseTransformPoint(value);
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
 
@@ -313,7 +308,6 @@ namespace UnityEngine
             get => new Vector2(localPosition.x, localPosition.y);
             set => localPosition = new Vector3(value.x, value.y, localPosition.z);
         }
-        public Rect rect => new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y);
     }
 
     public class Behaviour : Component
@@ -355,7 +349,6 @@ namespace UnityEngine
         }
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.Start(this, routine);
-        public void StopAllCoroutines() => Engine.StopRoutines(this);
         public void Invoke(string methodName, float time) => StartCoroutine(InvokeAfter(methodName, time));
 
         IEnumerator InvokeAfter(string methodName, float time)
@@ -363,8 +356,6 @@ namespace UnityEngine
             yield return new WaitForSeconds(time);
             Engine.FindMethod(GetType(), methodName).Invoke(this, null);
         }
-
-        public static void print(object message) => Debug.Log(message);
     }
 
     /// <summary>Copies what Unity would serialize from one component to its clone.</summary>

@@ -81,7 +81,7 @@ namespace UnityEngine.EventSystems
     public class PointerEventData
     {
         public Vector2 position, delta, pressPosition;
-        public GameObject pointerPress, pointerDrag, pointerEnter;
+        public GameObject pointerDrag, pointerEnter;
         public bool dragging;
     }
 
@@ -143,7 +143,6 @@ namespace UnityEngine.EventSystems
             {
                 var top = RaycastTop(pos);
                 press = new PointerEventData { position = pos, pressPosition = pos, pointerEnter = top };
-                press.pointerPress = Handler<IPointerDownHandler>(top) ?? Handler<IPointerClickHandler>(top);
                 Send<IPointerDownHandler>(Handler<IPointerDownHandler>(top), h => h.OnPointerDown(press));
                 press.pointerDrag = Handler<IDragHandler>(top);
             }
@@ -196,14 +195,12 @@ namespace UnityEngine.UI
         public RectTransform rectTransform => transform as RectTransform;
     }
 
-    public class MaskableGraphic : Graphic { }
-
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         public Sprite sprite;
     }
 
-    public class RawImage : MaskableGraphic
+    public class RawImage : Graphic
     {
         public Texture texture;
     }
