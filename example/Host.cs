@@ -78,16 +78,21 @@ public static class Host
         Engine.Step();
     }
 
-    /// <summary>Drags from an object to where the target is when the drag starts.</summary>
-    public static void Drag(GameObject from, GameObject to)
+    /// <summary>Drags from an object to where the target is when the drag starts, through the
+    /// via object's point first when one is given (to go round what is in the way).</summary>
+    public static void Drag(GameObject from, GameObject to, GameObject via = null)
     {
         Vector2 start = ScreenPoint(from), end = ScreenPoint(to);
         Engine.SetPointer(start, true);
         Engine.Step();
-        for (int i = 1; i <= DragFrames; i++)
+        foreach (var leg in via == null ? new[] { end } : new[] { ScreenPoint(via), end })
         {
-            Engine.SetPointer(start + (end - start) * ((float)i / DragFrames), true);
-            Engine.Step();
+            for (int i = 1; i <= DragFrames; i++)
+            {
+                Engine.SetPointer(start + (leg - start) * ((float)i / DragFrames), true);
+                Engine.Step();
+            }
+            start = leg;
         }
         Engine.Step();
         Engine.SetPointer(end, false);
@@ -145,7 +150,8 @@ public static class Host
             case "drag":
                 var from = Named(1);
                 var to = from == null ? null : Named(2);
-                if (to != null) Drag(from, to);
+                var via = to == null || words.Length < 4 ? null : Named(3);
+                if (to != null && (via != null || words.Length < 4)) Drag(from, to, via);
                 break;
             case "show":
                 var shown = Named(1);

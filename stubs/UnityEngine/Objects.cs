@@ -372,7 +372,7 @@ namespace UnityEngine
 
         static bool Serialized(FieldInfo f)
         {
-            if (f.IsInitOnly || f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) return false;
+            if (f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType)) return false;
             if (f.DeclaringType.Assembly == typeof(Object).Assembly) return true;
             return f.IsPublic || f.IsDefined(typeof(SerializeField));
         }
