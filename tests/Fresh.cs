@@ -25,13 +25,14 @@ static class Fresh
     public static void Run(Action body)
     {
         var context = new Context();
+        string prefs = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".prefs");
         try
         {
             var assembly = context.LoadFromAssemblyName(typeof(Fresh).Assembly.GetName());
             var method = (MethodInfo)assembly.ManifestModule.ResolveMethod(body.Method.MetadataToken);
             var type = method.DeclaringType;
             object target = method.IsStatic ? null : type.GetField("<>9", BindingFlags.Static | BindingFlags.Public)?.GetValue(null) ?? Activator.CreateInstance(type);
-            assembly.GetType(typeof(Play).FullName).GetMethod(nameof(Play.Setup)).Invoke(null, null);
+            assembly.GetType(typeof(Play).FullName).GetMethod(nameof(Play.Setup)).Invoke(null, new object[] { prefs });
             method.Invoke(target, null);
         }
         catch (TargetInvocationException e)
@@ -41,6 +42,7 @@ static class Fresh
         finally
         {
             context.Unload();
+            File.Delete(prefs);
         }
     }
 }
@@ -48,13 +50,7 @@ static class Fresh
 /// <summary>What a test does as a player would, through the host.</summary>
 static class Play
 {
-    public static string prefsPath;
-
-    public static void Setup()
-    {
-        prefsPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".prefs");
-        Host.Setup(prefsPath);
-    }
+    public static void Setup(string prefsPath) => Host.Setup(prefsPath);
 
     public static void Start(string scene, float seconds = 0)
     {
