@@ -34,6 +34,7 @@ static class Fresh
             object target = method.IsStatic ? null : type.GetField("<>9", BindingFlags.Static | BindingFlags.Public)?.GetValue(null) ?? Activator.CreateInstance(type);
             assembly.GetType(typeof(Play).FullName).GetMethod(nameof(Play.Setup)).Invoke(null, new object[] { prefs });
             method.Invoke(target, null);
+            assembly.GetType(typeof(Play).FullName).GetMethod(nameof(Play.Finish)).Invoke(null, null);
         }
         catch (TargetInvocationException e)
         {
@@ -51,6 +52,9 @@ static class Fresh
 static class Play
 {
     public static void Setup(string prefsPath) => Host.Setup(prefsPath);
+
+    /// <summary>No script may have thrown while the test played.</summary>
+    public static void Finish() => Assert.DoesNotContain(Engine.log, line => line.StartsWith("exception "));
 
     public static void Start(string scene, float seconds = 0)
     {

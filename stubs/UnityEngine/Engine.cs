@@ -94,14 +94,14 @@ namespace UnityEngine
             Time.time += deltaTime;
             Time.deltaTime = deltaTime;
             Input.BeginFrame();
-            EventSystems.EventSystem.Process();
+            Guard(EventSystems.EventSystem.Process);
             foreach (var b in behaviours.ToList())
                 if (!b.started && b.awoken && Ready(b)) { b.started = true; b.Call("Start"); }
             foreach (var b in behaviours.ToList())
                 if (b.started && Ready(b)) b.Call("Update");
-            DG.Tweening.DOTween.ManualUpdate(deltaTime);
+            Guard(() => DG.Tweening.DOTween.ManualUpdate(deltaTime));
             foreach (var r in routines.ToList())
-                if (!r.done && r.Ready()) r.Step();
+                if (!r.done && r.Ready()) Guard(r.Step);
             routines.RemoveAll(r => r.done);
             foreach (var d in destroyQueue.Where(d => d.time <= Time.time + 1e-4f).ToList())
             {
@@ -109,6 +109,13 @@ namespace UnityEngine
                 Object.DestroyImmediate(d.obj);
             }
             behaviours.RemoveAll(b => b.destroyed);
+        }
+
+        /// <summary>As in Unity, an exception in a script is logged and the frame goes on.</summary>
+        internal static void Guard(Action action)
+        {
+            try { action(); }
+            catch (Exception e) { Log("exception " + (e is TargetInvocationException t ? t.InnerException : e)); }
         }
 
         static bool Ready(MonoBehaviour b) => !b.destroyed && b.enabled && b.gameObject.activeInHierarchy;
@@ -177,7 +184,10 @@ namespace UnityEngine
                 while (stack.Count > 0)
                 {
                     var it = stack.Peek();
-                    if (!it.MoveNext()) { stack.Pop(); continue; }
+                    bool more;
+                    try { more = it.MoveNext(); }
+                    catch { done = handle.done = true; throw; }
+                    if (!more) { stack.Pop(); continue; }
                     waitFor = it.Current;
                     if (waitFor is IEnumerator nested) { stack.Push(nested); continue; }
                     if (waitFor is WaitForSeconds w) resumeAt = Time.time + w.seconds;

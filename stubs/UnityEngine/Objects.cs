@@ -331,7 +331,11 @@ namespace UnityEngine
     {
         internal bool awoken, started;
 
-        internal void Call(string message) => Engine.FindMethod(GetType(), message)?.Invoke(this, null);
+        internal void Call(string message)
+        {
+            var method = Engine.FindMethod(GetType(), message);
+            if (method != null) Engine.Guard(() => method.Invoke(this, null));
+        }
 
         internal void Activate()
         {
