@@ -67,21 +67,32 @@ public static class Host
         return Camera.main.WorldToScreenPoint(world);
     }
 
-    /// <summary>Presses and releases the pointer on an object: a UI click through the event
-    /// system, or a tap on a 2D object.</summary>
-    public static void Click(GameObject go)
+    /// <summary>Whether a finger can reach the object's point: it is on the screen.</summary>
+    public static bool OnScreen(GameObject go)
     {
+        var p = ScreenPoint(go);
+        return p.x >= 0 && p.y >= 0 && p.x <= Screen.width && p.y <= Screen.height;
+    }
+
+    /// <summary>Presses and releases the pointer on an object: a UI click through the event
+    /// system, or a tap on a 2D object. An object off the screen is not pressed.</summary>
+    public static bool Click(GameObject go)
+    {
+        if (!OnScreen(go)) return false;
         var p = ScreenPoint(go);
         Engine.SetPointer(p, true);
         Engine.Step();
         Engine.SetPointer(p, false);
         Engine.Step();
+        return true;
     }
 
     /// <summary>Drags from an object to where the target is when the drag starts, through the
-    /// via object's point first when one is given (to go round what is in the way).</summary>
-    public static void Drag(GameObject from, GameObject to, GameObject via = null)
+    /// via object's point first when one is given (to go round what is in the way); only on the
+    /// screen.</summary>
+    public static bool Drag(GameObject from, GameObject to, GameObject via = null)
     {
+        if (!OnScreen(from) || !OnScreen(to) || via != null && !OnScreen(via)) return false;
         Vector2 start = ScreenPoint(from), end = ScreenPoint(to);
         Engine.SetPointer(start, true);
         Engine.Step();
@@ -97,6 +108,7 @@ public static class Host
         Engine.Step();
         Engine.SetPointer(end, false);
         Engine.Step();
+        return true;
     }
 
     public static string Show(GameObject go)
@@ -131,10 +143,11 @@ public static class Host
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return;
-        GameObject Named(int i)
+        GameObject Named(int i, bool pressed = true)
         {
             var go = words.Length > i ? Find(words[i]) : null;
             if (go == null) output.WriteLine("no object " + (words.Length > i ? words[i] : "given"));
+            else if (pressed && !OnScreen(go)) { output.WriteLine("off screen " + words[i]); return null; }
             return go;
         }
         switch (words[0])
@@ -154,7 +167,7 @@ public static class Host
                 if (to != null && (via != null || words.Length < 4)) Drag(from, to, via);
                 break;
             case "show":
-                var shown = Named(1);
+                var shown = Named(1, false);
                 if (shown != null) output.WriteLine(Show(shown));
                 break;
             case "state":

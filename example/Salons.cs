@@ -1,6 +1,6 @@
 // The hair and makeup salon scenes: the model with the child paths the views look up, the tool
 // benches with their tools, the side bars of icons, and the tool events wired to the views' and
-// UIs' handlers. Each tool's end marks its item finished and ticks it, as the scenes wire it.
+// UIs' handlers. A tool whose action changed the look marks its item finished and ticks it.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -174,16 +174,18 @@ static partial class Scenes
         var (bench, pages) = Bench("Bench", ui.transform, 2, ui.OnChangePage);
         ui.m_bench = bench.transform;
         ui.m_toolBench = bench;
-        Action<CollisionTriggerTool> Finish(int item) => t => { ui.MarkItemFinish(item); ui.ShowToolFinishTick(t.transform); };
-        ui.m_scissorTool = Tool("Scissors", pages[0], 200, "Target", null, view.OnHairStyleToolHover,
-            t => { view.OnHairStyleToolEnd(t); Finish(0)(t); }).transform;
+        Transform Finish(CollisionTriggerTool tool, int item)
+        {
+            tool.onActionDone.AddListener(t => { ui.MarkItemFinish(item); ui.ShowToolFinishTick(t.transform); });
+            return tool.transform;
+        }
+        ui.m_scissorTool = Finish(Tool("Scissors", pages[0], 200, "Target", null, view.OnHairStyleToolHover, view.OnHairStyleToolEnd), 0);
         ui.m_scissorTool.Find("Target").gameObject.AddComponent<Animator>();
-        ui.m_straightenTool = Tool("Straightener", pages[0], 0, "Target", t => view.OnStraightenToolStart(), view.OnStraightenToolHover,
-            t => { view.OnStraightenToolEnd(t); Finish(1)(t); }).transform;
-        ui.m_curlerTool = Tool("Curler", pages[0], -200, "Target", t => view.OnCurlerToolStart(), view.OnCurlerToolHover,
-            t => { view.OnCurlerToolEnd(t); Finish(2)(t); }).transform;
-        ui.m_colorTool = Tool("Color", pages[1], 200, "Target", null, view.OnHairColorToolHover,
-            t => { view.OnHairColorToolEnd(t); Finish(3)(t); }).transform;
+        ui.m_straightenTool = Finish(Tool("Straightener", pages[0], 0, "Target", t => view.OnStraightenToolStart(), view.OnStraightenToolHover,
+            view.OnStraightenToolEnd), 1);
+        ui.m_curlerTool = Finish(Tool("Curler", pages[0], -200, "Target", t => view.OnCurlerToolStart(), view.OnCurlerToolHover,
+            view.OnCurlerToolEnd), 2);
+        ui.m_colorTool = Finish(Tool("Color", pages[1], 200, "Target", null, view.OnHairColorToolHover, view.OnHairColorToolEnd), 3);
         var bangs = Btn("Bangs", pages[1], 0, 0, view.OnHairFrontToolClick, 120, 120).transform;
         Btn("Decorations", pages[1], 0, -200, ui.OnDecorationIconsShow, 120, 120);
         bench.m_toolTransforms = new[] { ui.m_scissorTool, ui.m_straightenTool, ui.m_curlerTool, ui.m_colorTool, bangs };
@@ -215,7 +217,11 @@ static partial class Scenes
         var (bench, pages) = Bench("MakeupBench", ui.transform, 2, ui.OnChangePage);
         ui.m_bench = bench.transform;
         ui.m_toolBench = bench;
-        Action<CollisionTriggerTool> Finish(int item) => t => { ui.MarkItemFinish(item); ui.ShowToolFinishTick(t.transform); };
+        Transform Finish(CollisionTriggerTool tool, int item)
+        {
+            tool.onActionDone.AddListener(t => { ui.MarkItemFinish(item); ui.ShowToolFinishTick(t.transform); });
+            return tool.transform;
+        }
         CollisionTriggerTool PaintTool(string name, Transform page, float y, string dragName, Action<CollisionTriggerTool> onStart,
             Action<CollisionTriggerTool> onHover, Action<CollisionTriggerTool> onEnd, params Collider2D[] zones)
         {
@@ -223,13 +229,13 @@ static partial class Scenes
             tool.gameObject.AddComponent<MakeupTool>();
             return tool;
         }
-        ui.m_browTool = PaintTool("1", pages[0], 280, "Target", t => ui.OnBrowToolStart(), null, Finish(0)).transform;
-        ui.m_eyeshadowTool = PaintTool("2", pages[0], 140, "Target", t => { view.OnEyeshadowToolStart(t); ui.OnEyeShadowToolStart(); },
-            view.OnHoverEyeshadowZone, t => { view.OnEyeshadowToolEnd(t); Finish(1)(t); }, eyeshadowZone).transform;
-        ui.m_blushTool = PaintTool("3", pages[0], 0, "Target", t => ui.OnBlushToolStart(), null, Finish(2)).transform;
-        ui.m_lipTool = PaintTool("4", pages[0], -140, "Image", t => { view.OnLipToolStart(t); ui.OnLipToolStart(); },
-            view.OnHoverLipZone, t => { view.OnLipToolEnd(t); Finish(3)(t); }, lipZone).transform;
-        ui.m_facepaintTool = PaintTool("5", pages[0], -280, "Target", t => ui.OnFacepaintToolStart(), null, Finish(4)).transform;
+        ui.m_browTool = Finish(PaintTool("1", pages[0], 280, "Target", t => ui.OnBrowToolStart(), null, null), 0);
+        ui.m_eyeshadowTool = Finish(PaintTool("2", pages[0], 140, "Target", t => { view.OnEyeshadowToolStart(t); ui.OnEyeShadowToolStart(); },
+            view.OnHoverEyeshadowZone, view.OnEyeshadowToolEnd, eyeshadowZone), 1);
+        ui.m_blushTool = Finish(PaintTool("3", pages[0], 0, "Target", t => ui.OnBlushToolStart(), null, null), 2);
+        ui.m_lipTool = Finish(PaintTool("4", pages[0], -140, "Image", t => { view.OnLipToolStart(t); ui.OnLipToolStart(); },
+            view.OnHoverLipZone, view.OnLipToolEnd, lipZone), 3);
+        ui.m_facepaintTool = Finish(PaintTool("5", pages[0], -280, "Target", t => ui.OnFacepaintToolStart(), null, null), 4);
         ui.m_eyelashTool = PaintTool("6", pages[1], 280, "Image", t => ui.OnEyeLashToolStart(), null, null).transform;
         ui.m_lipColorfulTool = PaintTool("7", pages[1], 140, "Image", t => { view.OnLipToolStart(t); ui.OnLipColorfulToolStart(); },
             view.OnHoverLipZone, view.OnLipToolEnd, lipZone).transform;

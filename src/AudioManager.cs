@@ -4,8 +4,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Plays sound effects, the background music and other music by Resources path. It lives across
-/// scene loads; AudioListener.volume mutes all of it.
+/// Plays sound effects, each over the others, the background music and other music by Resources
+/// path. It lives across scene loads; AudioListener.volume mutes all of it.
 /// </summary>
 public class AudioManager : MonoBehaviour
 {
@@ -13,6 +13,7 @@ public class AudioManager : MonoBehaviour
 
     AudioSource m_effect;
     AudioSource m_bgMusic;
+    string m_bgMusicPath;
     Dictionary<string, AudioSource> m_musics = new Dictionary<string, AudioSource>();
 
     public static AudioManager Instance
@@ -26,6 +27,8 @@ public class AudioManager : MonoBehaviour
                 s_instance = go.AddComponent<AudioManager>();
                 s_instance.m_effect = go.AddComponent<AudioSource>();
                 s_instance.m_bgMusic = go.AddComponent<AudioSource>();
+                // The child's choice in the menu list holds from the start.
+                AudioListener.volume = PlayerPrefs.GetInt("audio", 1);
             }
             return s_instance;
         }
@@ -38,9 +41,7 @@ public class AudioManager : MonoBehaviour
             StartCoroutine(PlaySoundEffectLater(path, volume, delay));
             return;
         }
-        m_effect.clip = Resources.Load<AudioClip>(path);
-        m_effect.volume = volume;
-        m_effect.Play();
+        m_effect.PlayOneShot(Resources.Load<AudioClip>(path), volume);
     }
 
     IEnumerator PlaySoundEffectLater(string path, float volume, float delay)
@@ -55,11 +56,12 @@ public class AudioManager : MonoBehaviour
     public void PlayBgMusic(string path, bool loop)
     {
         m_bgMusic.loop = loop;
-        if (m_bgMusic.isPlaying && m_bgMusic.clip != null && m_bgMusic.clip.name == path)
+        if (m_bgMusic.isPlaying && m_bgMusicPath == path)
         {
             return;
         }
         m_bgMusic.Stop();
+        m_bgMusicPath = path;
         if (string.IsNullOrEmpty(path))
         {
             return;

@@ -21,6 +21,11 @@ public class CollisionTriggerTool : MonoBehaviour, IBeginDragHandler, IDragHandl
     public ToolEvent onDragStart = new ToolEvent();
     public ToolEvent onHover = new ToolEvent();
     public ToolEvent onDragEnd = new ToolEvent();
+    /// <summary>
+    /// Raised when the tool's action has changed the look: a hair tool's action on its target is
+    /// done, or a makeup tool has painted its canvas.
+    /// </summary>
+    public ToolEvent onActionDone = new ToolEvent();
 
     bool m_dragging;
     Collider2D m_over;

@@ -55,7 +55,8 @@ public class GameState
     };
 
     /// <summary>
-    /// The look each level asks for, in the order of s_targetTypes.
+    /// The look each level asks for, in the order of s_targetTypes, each within the items the
+    /// salon's bars give (decorations 1..5).
     /// </summary>
     static readonly int[,] s_levelTargets =
     {
@@ -64,19 +65,19 @@ public class GameState
         { 1, 3, 5, 1, 3, 5, 3, 3, 3, 1, 2, 3 },
         { 4, 1, 7, 4, 1, 7, 1, 4, 4, 2, 2, 4 },
         { 5, 2, 9, 5, 2, 9, 2, 5, 5, 3, 3, 5 },
-        { 6, 3, 11, 6, 3, 11, 3, 6, 6, 3, 3, 6 },
+        { 6, 3, 11, 6, 3, 11, 3, 5, 6, 3, 3, 6 },
         { 1, 2, 2, 1, 2, 2, 1, 1, 1, 1, 1, 1 },
         { 2, 3, 4, 2, 3, 4, 2, 2, 2, 2, 2, 2 },
         { 3, 1, 6, 3, 1, 6, 3, 3, 3, 3, 3, 3 },
         { 4, 2, 8, 4, 2, 8, 1, 4, 4, 1, 1, 4 },
         { 5, 3, 10, 5, 3, 10, 2, 5, 5, 2, 2, 5 },
-        { 6, 1, 12, 6, 1, 12, 3, 6, 6, 3, 3, 6 },
+        { 6, 1, 12, 6, 1, 12, 3, 5, 6, 3, 3, 6 },
         { 1, 3, 13, 1, 3, 13, 1, 1, 1, 1, 1, 1 },
         { 2, 1, 15, 2, 1, 15, 2, 2, 2, 2, 2, 2 },
         { 3, 2, 17, 3, 2, 17, 3, 3, 3, 3, 3, 3 },
         { 4, 3, 19, 4, 3, 19, 1, 4, 4, 1, 1, 4 },
         { 5, 1, 21, 5, 1, 21, 2, 5, 5, 2, 2, 5 },
-        { 6, 2, 23, 6, 2, 23, 3, 6, 6, 3, 3, 6 }
+        { 6, 2, 23, 6, 2, 23, 3, 5, 6, 3, 3, 6 }
     };
 
     static GameState s_instance;
@@ -108,7 +109,19 @@ public class GameState
     public void SetMode(Mode mode) { m_mode = mode; }
 
     public Subject GetSubject() { return m_subject; }
-    public void SetSubject(Subject subject) { m_subject = subject; }
+
+    /// <summary>
+    /// The hair is drawn in the land's art, in the character's start and in the chosen look.
+    /// </summary>
+    public void SetSubject(Subject subject)
+    {
+        m_subject = subject;
+        foreach (MatchType side in new[] { MatchType.Hair_left_subject, MatchType.Hair_right_subject })
+        {
+            m_initIndexs[(int)side] = GetSubjectIndex();
+            m_customIndexs[(int)side] = GetSubjectIndex();
+        }
+    }
     public int GetSubjectIndex() { return (int)m_subject + 1; }
     public string GetSubjectStr() { return GetSubjectStrByIndex(GetSubjectIndex()); }
     public string GetSubjectChar() { return GetSubjectCharByIndex(GetSubjectIndex()); }
@@ -150,12 +163,10 @@ public class GameState
     public int GetMatchCustomIndex(MatchType type) { return m_customIndexs[(int)type]; }
 
     /// <summary>
-    /// The child starts from the character's look, in the art of the land picked last.
+    /// The child starts from the character's look.
     /// </summary>
     public void SetMatchCustomIndexsSameToInitIndexs()
     {
-        m_initIndexs[(int)MatchType.Hair_left_subject] = GetSubjectIndex();
-        m_initIndexs[(int)MatchType.Hair_right_subject] = GetSubjectIndex();
         Array.Copy(m_initIndexs, m_customIndexs, m_initIndexs.Length);
     }
 

@@ -395,6 +395,7 @@ public class HairViewController : BaseView
             hairSR.GetComponent<SpriteRenderer>().color = renderColor;
 
             ShowHairFinishParticle(hairSR.transform.position);
+            tool.onActionDone.Invoke(tool);
             BlockLayer.Remove();
             return;
         }));
@@ -576,6 +577,7 @@ public class HairViewController : BaseView
         tool.drager.dragTarget.gameObject.SetActive(true);
 
         ShowHairFinishParticle(hairSR.transform.position);
+        tool.onActionDone.Invoke(tool);
         BlockLayer.Remove();
     }
 
@@ -738,6 +740,7 @@ public class HairViewController : BaseView
         tool.drager.OnTweenOverAction -= OnStraightenToolTweenBack;
         tool.drager.OnTweenOverAction += OnStraightenToolTweenBack;
         ShowHairFinishParticle(hairSR.transform.position);
+        tool.onActionDone.Invoke(tool);
         BlockLayer.Remove();
     }
 
@@ -1029,6 +1032,7 @@ public class HairViewController : BaseView
         // targetSR stays null if popIndex is not 1, 2 or 3. In that case posTF is also null, and
         // FindChild above is reached first.
         ShowHairFinishParticle(targetSR.transform.position);
+        tool.onActionDone.Invoke(tool);
 
         tool.SetDragEnable(true);
         tool.drager.BackPosition();

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The shop: buys the product of shopType from the store, or, for a map lock, unlocks it after a
-/// rewarded video. A paid purchase is saved and reaches the open page's unlock hooks.
+/// rewarded video. A paid purchase reaches the open page's unlock hooks.
 /// </summary>
 public class IapPopup : BasePopUp
 {
@@ -59,7 +59,6 @@ public class IapPopup : BasePopUp
 
     void OnPurchased(IapShopType type)
     {
-        UnlockManager.instance.SavePurchased(type);
         if (type == IapShopType.Full_Level || type == IapShopType.No_Ads)
         {
             PluginManager.Instance.RemoveAllAds();

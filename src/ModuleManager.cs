@@ -1,14 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// The screen-entry hook: remembers the screen, reports it (the analytics stand-in is a log line)
-/// and starts its background music.
+/// The screen-entry hook: reports the screen (the analytics stand-in is a log line) and starts its
+/// background music.
 /// </summary>
 public class ModuleManager
 {
     static ModuleManager s_instance;
-
-    public string currentModule;
 
     public static ModuleManager Instance
     {
@@ -24,7 +22,6 @@ public class ModuleManager
 
     public void EnterModule(string module, bool isBgmLoop = true)
     {
-        currentModule = module;
         Debug.Log("screen " + module);
         // The salons play their land's music; the other screens share the menu music.
         if (module == GameConfig.GASceneName(GameConfig.SceneName.Hair) || module == GameConfig.GASceneName(GameConfig.SceneName.Makeup))

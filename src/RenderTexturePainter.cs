@@ -1,16 +1,12 @@
 using UnityEngine;
-using UnityEngine.Events;
 
 /// <summary>
 /// A paint canvas on the model. The renderer is a stand-in, so what is painted is kept as plain
-/// state: a grid of cells over the canvas, each holding the texture last painted on it. Painting
-/// raises the share of the canvas painted.
+/// state: a grid of cells over the canvas, each holding the texture last painted on it, and the share
+/// of the canvas painted.
 /// </summary>
 public class RenderTexturePainter : MonoBehaviour
 {
-    [System.Serializable]
-    public class PaintEvent : UnityEvent<float> { }
-
     const int GridSize = 10;
 
     public Texture sourceTexture;
@@ -26,7 +22,6 @@ public class RenderTexturePainter : MonoBehaviour
     public float brushRadius = 0.3f;
     public Texture[] m_cells;
     public float m_paintedShare;
-    public PaintEvent onPainted = new PaintEvent();
 
     void Start()
     {
@@ -62,25 +57,28 @@ public class RenderTexturePainter : MonoBehaviour
     }
 
     /// <summary>
-    /// Paints the texture on every cell within the brush of the point.
+    /// Paints the texture on every cell within the brush of the point; says whether a cell changed.
     /// </summary>
-    public void Paint(Vector3 world, Texture texture)
+    public bool Paint(Vector3 world, Texture texture)
     {
         if (m_cells == null)
         {
             ClearCanvas();
         }
         Vector3 origin = transform.position - new Vector3(size.x / 2, size.y / 2, 0);
+        bool changed = false;
         for (int i = 0; i < m_cells.Length; i++)
         {
             float x = origin.x + (i % GridSize + 0.5f) * size.x / GridSize;
             float y = origin.y + (i / GridSize + 0.5f) * size.y / GridSize;
-            if (new Vector2(x - world.x, y - world.y).magnitude <= brushRadius)
+            if (new Vector2(x - world.x, y - world.y).magnitude <= brushRadius && m_cells[i] != texture)
             {
                 m_cells[i] = texture;
+                changed = true;
             }
         }
         UpdateShare();
+        return changed;
     }
 
     void UpdateShare()
@@ -93,11 +91,6 @@ public class RenderTexturePainter : MonoBehaviour
                 painted++;
             }
         }
-        float share = (float)painted / m_cells.Length;
-        if (share != m_paintedShare)
-        {
-            m_paintedShare = share;
-            onPainted.Invoke(share);
-        }
+        m_paintedShare = (float)painted / m_cells.Length;
     }
 }

@@ -26,7 +26,8 @@ public class UGUIDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
 
     public void OnBeginDrag(PointerEventData eventData)
     {
-        dragTarget.DOKill();
+        // A return still running is finished first, so the drag begins from home.
+        dragTarget.DOKill(true);
         m_startPosition = dragTarget.position;
         m_dragging = true;
     }

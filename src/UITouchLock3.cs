@@ -3,13 +3,12 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
-/// The UI twin of MapTouchLock: a lock over a button, kept in UnlockManager under id, that opens the
-/// shop for iapShopType until it is unlocked.
+/// The UI twin of MapTouchLock: a lock over a button that opens the shop for iapShopType while that
+/// product is not purchased.
 /// </summary>
 [DisallowMultipleComponent]
 public class UITouchLock3 : MonoBehaviour, IPointerClickHandler
 {
-    public string id;
     public IapPopup.IapShopType iapShopType = IapPopup.IapShopType.Full_Level;
     public Sprite lockSprite;
 
@@ -17,11 +16,7 @@ public class UITouchLock3 : MonoBehaviour, IPointerClickHandler
 
     void Start()
     {
-        if (string.IsNullOrEmpty(id))
-        {
-            id = "ui_" + gameObject.name;
-        }
-        if (!UnlockManager.instance.GetMapSceneUnlockStatus(id))
+        if (!UnlockManager.instance.IsPurchased(iapShopType))
         {
             SetLocked();
         }
@@ -38,7 +33,6 @@ public class UITouchLock3 : MonoBehaviour, IPointerClickHandler
 
     public void Unlock()
     {
-        UnlockManager.instance.SaveMapSceneUnlocked(id);
         if (m_lockImg != null)
         {
             Destroy(m_lockImg.gameObject);

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Progress and unlocks, kept in PlayerPrefs: the lands done, the levels done in each land, the
-/// locks opened on the map and the purchases.
+/// locks opened on the map, and the purchases as the store answers them.
 /// </summary>
 public class UnlockManager
 {
@@ -61,13 +61,11 @@ public class UnlockManager
         return IsPurchased(IapPopup.IapShopType.Full_Level);
     }
 
+    /// <summary>
+    /// A product is purchased only when the store says it owns it.
+    /// </summary>
     public bool IsPurchased(IapPopup.IapShopType type)
     {
-        return PlayerPrefs.GetInt("Purchased_" + type, 0) == 1;
-    }
-
-    public void SavePurchased(IapPopup.IapShopType type)
-    {
-        PlayerPrefs.SetInt("Purchased_" + type, 1);
+        return PluginManager.Instance.IsOwned(IapPopup.GetProductId(type));
     }
 }

@@ -9,9 +9,9 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Linear, InQuad, OutQuad, InOutQuad, InBack, OutBack, InBounce, OutBounce }
+    public enum Ease { Linear, InQuad, OutQuad, InBack, OutBack, OutBounce }
     public enum PathType { Linear, CatmullRom }
-    public enum PathMode { Ignore, Full3D, TopDown2D, Sidescroller2D }
+    public enum PathMode { Full3D }
 
     public static class DOTween
     {
@@ -52,10 +52,8 @@ namespace DG.Tweening
                 case Ease.Linear: return x;
                 case Ease.InQuad: return x * x;
                 case Ease.OutQuad: return x * (2 - x);
-                case Ease.InOutQuad: return x < 0.5f ? 2 * x * x : 1 - 2 * (1 - x) * (1 - x);
                 case Ease.InBack: return x * x * ((s + 1) * x - s);
                 case Ease.OutBack: x -= 1; return x * x * ((s + 1) * x + s) + 1;
-                case Ease.InBounce: return 1 - Bounce(1 - x);
                 case Ease.OutBounce: return Bounce(x);
                 default: return x;
             }
@@ -98,9 +96,6 @@ namespace DG.Tweening
         internal float Span => delay + Duration * Math.Max(1, loops);
 
         internal bool TargetGone => target is UnityEngine.Object o && o == null;
-
-        public bool IsActive() => alive;
-        public bool IsComplete() => completed;
 
         /// <summary>Kills the tween; with complete it first jumps to the end and runs OnComplete.
         /// Safe to call from the tween's own callbacks.</summary>
@@ -173,7 +168,7 @@ namespace DG.Tweening
         class Item { public float position; public Tween tween; public TweenCallback callback; public bool fired; }
 
         readonly List<Item> items = new List<Item>();
-        float duration, lastPosition;
+        float duration, lastPosition, playhead;
 
         internal Sequence() : base(null, Ease.Linear) { }
 
@@ -220,10 +215,14 @@ namespace DG.Tweening
 
         internal override void Begin() { }
 
-        /// <summary>The sequence's ease maps its own timeline; nested tweens keep their eases.</summary>
+        /// <summary>The sequence's ease maps its own timeline; nested tweens keep their eases. A
+        /// nested tween is updated while the playhead is within its span, and once more when the
+        /// playhead crosses it, so a finished one no longer holds its target.</summary>
         internal override void Render(float time)
         {
             float at = duration > 0 ? DOTween.Evaluate(ease, time / duration) * duration : time;
+            float from = playhead;
+            playhead = at;
             for (int i = 0; i < items.Count; i++)
             {
                 var item = items[i];
@@ -232,7 +231,10 @@ namespace DG.Tweening
                     var t = item.tween;
                     if (!t.alive) continue;
                     if (t.TargetGone) { t.Die(); continue; }
-                    t.Goto(at - item.position);
+                    float start = item.position, end = item.position + t.Span;
+                    bool within = at >= start && at <= end;
+                    bool crossed = (from < start) != (at < start) || (from > end) != (at > end);
+                    if (within || crossed) t.Goto(at - item.position);
                 }
                 else if (!item.fired && at >= item.position - 1e-5f)
                 {
@@ -246,6 +248,7 @@ namespace DG.Tweening
         internal override void Restart()
         {
             completed = false;
+            playhead = 0;
             for (int i = items.Count - 1; i >= 0; i--)
             {
                 var item = items[i];

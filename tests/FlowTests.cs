@@ -36,6 +36,7 @@ public class FlowTests
     [Fact]
     public void LockedCharacterOpensTheShopUntilBought() => Fresh.Run(() =>
     {
+        PlayerPrefs.SetInt("Unlocked_ui_Charater4", 1);
         Start("SelectCharater", 1);
         Click("Charater4", 1);
         Assert.Equal("SelectCharater", Scene);
@@ -61,7 +62,7 @@ public class FlowTests
 
         PlayerPrefs.SetInt("MapDone", 2);
         State.SetMode(GameState.Mode.Free);
-        Start("Map", 4);
+        Start("Map", 8);
         Assert.True(Find("BtnCharacter").activeSelf);
         Click("Click_3", 6);
         Assert.Equal("Hair", Scene);
@@ -73,7 +74,7 @@ public class FlowTests
     public void LandsNotReachedAreGreyAndCannotBeTapped() => Fresh.Run(() =>
     {
         State.SetMode(GameState.Mode.Level);
-        Start("Map", 4);
+        Start("Map", 8);
         Assert.Equal(Color.white, Get<SpriteRenderer>("Star1").color);
         Assert.NotEqual(Color.white, Get<SpriteRenderer>("Star3").color);
         Assert.False(Get<BoxCollider2D>("Click_3").enabled);

@@ -72,8 +72,8 @@ static class Play
     }
 
     public static T Get<T>(string path) => Find(path).GetComponent<T>();
-    public static void Click(string path, float wait = 0) { Host.Click(Find(path)); Host.Wait(wait); }
-    public static void Drag(string from, string to, float wait = 0) { Host.Drag(Find(from), Find(to)); Host.Wait(wait); }
+    public static void Click(string path, float wait = 0) { Assert.True(Host.Click(Find(path)), "off screen " + path); Host.Wait(wait); }
+    public static void Drag(string from, string to, float wait = 0) { Assert.True(Host.Drag(Find(from), Find(to)), "off screen"); Host.Wait(wait); }
     public static string Scene => Engine.sceneName;
     public static bool Logged(string line) => Engine.log.Contains(line);
     public static GameState State => GameState.Instance;

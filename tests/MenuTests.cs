@@ -95,6 +95,7 @@ public class MenuTests
         Click("C2S", 1);
         Assert.Equal("Hair", Scene);
         Assert.Equal((GameState.Mode.Free, GameState.Subject.Soft, 2), (State.GetMode(), State.GetSubject(), State.GetCharaterIndex()));
+        Assert.Equal((2, 2), (State.GetMatchCustomIndex(GameState.MatchType.Hair_left_subject), State.GetMatchCustomIndex(GameState.MatchType.Hair_right_subject)));
 
         Start("TestEntry", 1);
         Click("Lv14", 1);

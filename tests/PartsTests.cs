@@ -215,5 +215,13 @@ public class PartsTests
         Assert.All(lights, l => Assert.True(l.color.a > 0.9f));
         Wait(2.2f);
         Assert.Contains(lights, l => l.color.a < 0.9f);
+
+        // A lone light is picked again every 3 s: its first sequence's last fade-out shows, as the
+        // later sequences' finished fades no longer hold it.
+        var one = new GameObject("OneLight");
+        var light = Sprite("Light", one.transform);
+        one.AddComponent<MapLightController>();
+        Wait(12.1f);
+        Assert.True(light.color.a < 0.5f);
     });
 }

@@ -23,6 +23,7 @@ public class RuleTests
         Assert.Equal(GameState.None, State.GetMatchCustomIndex(GameState.MatchType.Hair_front_style));
         State.SetTargetIndexs(GameState.Level.Level18);
         Assert.Equal(23, State.GetTargetIndex(GameState.MatchType.Hair_left_color));
+        Assert.Equal(5, State.GetTargetIndex(GameState.MatchType.Hair_decoration));
         Assert.Equal(GameState.None, State.GetTargetIndex(GameState.MatchType.Makeup_eyebrow));
     });
 
@@ -70,7 +71,7 @@ public class RuleTests
         UnlockManager.SaveMapDone(2);
         UnlockManager.SaveMapDone(1);
         Assert.Equal((4, 2), (UnlockManager.GetHardLevelDone(), UnlockManager.GetMapDone()));
-        GameConfig.test = GameConfig.Test.UnlockAll;
+        PlayerPrefs.SetInt("Purchased_Full_Level", 1);
         Assert.False(UnlockManager.instance.GetUnlockFullVersion());
         Assert.False(UnlockManager.instance.GetMapSceneUnlockStatus("map_soft"));
     });
@@ -129,6 +130,7 @@ public class RuleTests
     public void LockedIconsOpenTheShopAndDisabledToolsDoNotDrag() => Fresh.Run(() =>
     {
         Start("Hair", 2);
+        Click("BenchNext", 1);
         Click("Decorations", 2);
         Click("FacepaintIcons/5", 1);
         Assert.True(Logged("popup IapPopup"));
@@ -138,12 +140,13 @@ public class RuleTests
         Click("FacepaintIcons/5", 1);
         Assert.Equal(5, State.GetMatchCustomIndex(GameState.MatchType.Hair_decoration));
 
-        var tool = Get<CollisionTriggerTool>("Straightener");
-        var home = tool.drager.dragTarget.position;
-        tool.drager.enabled = false;
-        Drag("Straightener", "leftCollider", 1);
-        Assert.Equal(home, tool.drager.dragTarget.position);
-        Assert.Equal(1, State.GetMatchCustomIndex(GameState.MatchType.Hair_left_type));
+        // The curler takes its tool over while it curls, with nothing blocking the bench.
+        Click("BenchPrev", 1);
+        var home = Find("Curler/Target").transform.position;
+        Drag("Curler", "rightCollider", 0.5f);
+        Drag("Curler", "leftCollider", 8);
+        Assert.Equal(home, Find("Curler/Target").transform.position);
+        Assert.Equal((1, 2), (State.GetMatchCustomIndex(GameState.MatchType.Hair_left_type), State.GetMatchCustomIndex(GameState.MatchType.Hair_right_type)));
     });
 
     [Fact]
@@ -159,8 +162,11 @@ public class RuleTests
         Assert.False(Find("ButtonIAP").activeSelf);
         Assert.False(Get<ToolIconButton>("BrowIcons/5").m_locked);
         Start("Hair", 2);
+        Click("BenchNext", 1);
         Click("Decorations", 2);
         Assert.False(Get<ToolIconButton>("FacepaintIcons/5").m_locked);
+        Start("SelectCharater", 1);
+        Assert.Null(Find("Charater4").transform.Find("lockImg"));
     });
 
     [Fact]
@@ -177,14 +183,16 @@ public class RuleTests
     [Fact]
     public void MusicStopsByItsIdAndEffectsWaitTheirDelay() => Fresh.Run(() =>
     {
+        PlayerPrefs.SetInt("audio", 0);
         string id = AudioManager.Instance.PlayMusic("Sound/curl", 1, true, false);
+        Assert.Equal(0, AudioListener.volume);
         var source = AudioManager.Instance.GetComponents<AudioSource>().Last();
         Assert.True(source.isPlaying && source.loop);
         AudioManager.Instance.StopMusicByGUID(id);
         Assert.False(source.isPlaying);
         AudioManager.Instance.PlaySoundEffect("Sound/swish3", 1, 0.5f);
-        Assert.False(Logged("sound Sound/swish3"));
+        Assert.False(Logged("sound Sound/swish3 (muted)"));
         Engine.Run(0.5f);
-        Assert.True(Logged("sound Sound/swish3"));
+        Assert.True(Logged("sound Sound/swish3 (muted)"));
     });
 }

@@ -12,10 +12,19 @@ public class SalonTests
     public void HairToolsStyleTheModelAndNextCarriesItToMakeup() => Fresh.Run(() =>
     {
         Start("Hair", 2);
+        // Dropped on nothing, and grabbed again on its way home, the tool goes home and counts for nothing.
+        var home = Find("Scissors/Target").transform.position;
+        Drag("Scissors", "Top");
+        Drag("Scissors", "Top");
+        Drag("Scissors", "BenchNext", 2);
+        Assert.Equal(home, Find("Scissors/Target").transform.position);
+        Assert.Null(Find("Scissors").transform.Find("FinishTick"));
         Drag("Scissors", "leftCollider", 1);
         Click("HairStylePopup/5", 7);
         Assert.Equal((2, 2), (Custom(GameState.MatchType.Hair_left_style), Custom(GameState.MatchType.Hair_left_type)));
         Assert.Equal("Hair/Hair/Hard/white/left/H2x_2.png", Sprite("Left"));
+        Assert.Equal(home, Find("Scissors/Target").transform.position);
+        Assert.NotNull(Find("Scissors").transform.Find("FinishTick"));
 
         Drag("Straightener", "leftCollider", 6);
         Assert.Equal(1, Custom(GameState.MatchType.Hair_left_type));
@@ -71,14 +80,22 @@ public class SalonTests
 
         Drag("MakeupBench/4", "LipZone", 3);
         Click("LipIcons/4", 1);
+        Drag("MakeupBench/4", "LipZone", 3);
         Assert.Equal((5, -1), (Custom(GameState.MatchType.Makeup_lip), Custom(GameState.MatchType.Makeup_lipcolorful)));
         Click("MakeupBenchNext", 1);
-        Click("MakeupBench/8", 1);
+        Click("MakeupBench/8", 3);
         Click("EyeIcons/0", 1);
         Assert.Equal("Makeup/eye/1.png", Sprite("eye/eye"));
         Click("MakeupBenchPrev", 1);
-        Assert.False(Find("ButtonFinish").activeSelf);
+        // A tool that paints nothing (no colour picked yet, or dropped off its canvas) does not count.
         Drag("MakeupBench/3", "BlushPaintCanvas", 1);
+        Click("BlushIcons/1", 1);
+        Drag("MakeupBench/3", "MakeupBenchNext", 1);
+        Assert.False(Find("ButtonFinish").activeSelf);
+        Assert.Null(Find("MakeupBench/3").transform.Find("FinishTick"));
+        Drag("MakeupBench/3", "BlushPaintCanvas", 1);
+        Drag("MakeupBench/5", "FacePaintCanvas", 1);
+        Click("FacepaintIcons/1", 1);
         Drag("MakeupBench/5", "FacePaintCanvas", 1);
 
         Click("ButtonFinish", 1);

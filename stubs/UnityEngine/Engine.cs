@@ -227,11 +227,6 @@ namespace UnityEngine
         public static void Log(object message) => Engine.Log(message?.ToString());
     }
 
-    public static class Application
-    {
-        public static void OpenURL(string url) => Engine.Log("url " + url);
-    }
-
     public static class Screen
     {
         public static int width = 1024;
@@ -263,7 +258,6 @@ namespace UnityEngine
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
-        public static Object Load(string path) => Load(path, typeof(Object));
 
         /// <summary>Prefabs come from the templates the host registered, text from the files under
         /// the resources folder; art and sound are blank placeholders named after their path.</summary>
@@ -315,12 +309,10 @@ namespace UnityEngine
         static void Set(string key, string value) { Values[key] = value; Save(); }
         public static void SetInt(string key, int value) => Set(key, value.ToString(CultureInfo.InvariantCulture));
         public static void SetFloat(string key, float value) => Set(key, value.ToString("R", CultureInfo.InvariantCulture));
-        public static void SetString(string key, string value) => Set(key, value);
         public static int GetInt(string key, int defaultValue = 0) =>
             Values.TryGetValue(key, out var v) && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out var i) ? i : defaultValue;
         public static float GetFloat(string key, float defaultValue = 0) =>
             Values.TryGetValue(key, out var v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out var f) ? f : defaultValue;
-        public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) ? v : defaultValue;
         public static bool HasKey(string key) => Values.ContainsKey(key);
         public static void Save() => File.WriteAllLines(Engine.prefsPath, Values.Select(kv => kv.Key + "\t" + kv.Value));
         /// <summary>All keys and values, for the host's state command.</summary>

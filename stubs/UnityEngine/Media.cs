@@ -59,7 +59,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Transform transform => collider?.transform;
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
@@ -157,7 +156,6 @@ namespace UnityEngine
     {
         public bool isPlaying;
         public void Play() => isPlaying = true;
-        public void Stop() { isPlaying = false; }
     }
 
     public static class AudioListener
@@ -175,8 +173,14 @@ namespace UnityEngine
         public void Play()
         {
             isPlaying = true;
-            Engine.Log("sound " + clip?.name + (volume * AudioListener.volume <= 0 ? " (muted)" : ""));
+            Log(clip, volume);
         }
+
+        /// <summary>Plays the clip over whatever this source plays, which goes on.</summary>
+        public void PlayOneShot(AudioClip clip, float volumeScale = 1) => Log(clip, volume * volumeScale);
+
+        static void Log(AudioClip clip, float volume) =>
+            Engine.Log("sound " + clip?.name + (volume * AudioListener.volume <= 0 ? " (muted)" : ""));
 
         public void Stop() => isPlaying = false;
     }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's events and UI (UnityEngine.Events, UnityEngine.UI,
 // UnityEngine.EventSystems): UnityEvent, the graphics as plain state, Button and Toggle, and a small
-// event system that hands pointer down, up, click and drag to the top-most raycast target under
+// event system that hands pointer click and drag to the top-most raycast target under
 // the pointer. Plain C#, written from the scripts' calls.
 using System;
 using System.Collections.Generic;
@@ -45,8 +45,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
-        public void RemoveAllListeners() => listeners.Clear();
         public void Invoke()
         {
             InvokePersistent();
@@ -58,8 +56,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
-        public void RemoveAllListeners() => listeners.Clear();
         public void Invoke(T0 arg0)
         {
             InvokePersistent();
@@ -71,8 +67,6 @@ namespace UnityEngine.Events
 namespace UnityEngine.EventSystems
 {
     public interface IEventSystemHandler { }
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
     public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
@@ -143,7 +137,6 @@ namespace UnityEngine.EventSystems
             {
                 var top = RaycastTop(pos);
                 press = new PointerEventData { position = pos, pressPosition = pos, pointerEnter = top };
-                Send<IPointerDownHandler>(Handler<IPointerDownHandler>(top), h => h.OnPointerDown(press));
                 press.pointerDrag = Handler<IDragHandler>(top);
             }
             if (press == null) return;
@@ -163,7 +156,6 @@ namespace UnityEngine.EventSystems
                 var top = RaycastTop(pos);
                 var data = press;
                 press = null;
-                Send<IPointerUpHandler>(Handler<IPointerUpHandler>(data.pointerEnter), h => h.OnPointerUp(data));
                 if (data.dragging) Send<IEndDragHandler>(data.pointerDrag, h => h.OnEndDrag(data));
                 else
                 {
