@@ -87,6 +87,13 @@ static partial class Scenes
         return tool;
     }
 
+    /// <summary>Hands on the tool's action done (the look changed) to the handler.</summary>
+    static Transform Done(CollisionTriggerTool tool, Action<CollisionTriggerTool> onDone)
+    {
+        tool.onActionDone.AddListener(t => onDone(t));
+        return tool.transform;
+    }
+
     /// <summary>The paged tool bench at the left; its arrows turn the pages, and only the current
     /// page shows, as the view's mask would.</summary>
     static (ToolBench bench, Transform[] pages) Bench(string name, Transform parent, int pageCount, Action<PageView> onChangePage)
@@ -174,18 +181,14 @@ static partial class Scenes
         var (bench, pages) = Bench("Bench", ui.transform, 2, ui.OnChangePage);
         ui.m_bench = bench.transform;
         ui.m_toolBench = bench;
-        Transform Finish(CollisionTriggerTool tool, int item)
-        {
-            tool.onActionDone.AddListener(t => { ui.MarkItemFinish(item); ui.ShowToolFinishTick(t.transform); });
-            return tool.transform;
-        }
-        ui.m_scissorTool = Finish(Tool("Scissors", pages[0], 200, "Target", null, view.OnHairStyleToolHover, view.OnHairStyleToolEnd), 0);
+        Action<CollisionTriggerTool> Finish(int item) => t => { ui.MarkItemFinish(item); ui.ShowToolFinishTick(t.transform); };
+        ui.m_scissorTool = Done(Tool("Scissors", pages[0], 200, "Target", null, view.OnHairStyleToolHover, view.OnHairStyleToolEnd), Finish(0));
         ui.m_scissorTool.Find("Target").gameObject.AddComponent<Animator>();
-        ui.m_straightenTool = Finish(Tool("Straightener", pages[0], 0, "Target", t => view.OnStraightenToolStart(), view.OnStraightenToolHover,
-            view.OnStraightenToolEnd), 1);
-        ui.m_curlerTool = Finish(Tool("Curler", pages[0], -200, "Target", t => view.OnCurlerToolStart(), view.OnCurlerToolHover,
-            view.OnCurlerToolEnd), 2);
-        ui.m_colorTool = Finish(Tool("Color", pages[1], 200, "Target", null, view.OnHairColorToolHover, view.OnHairColorToolEnd), 3);
+        ui.m_straightenTool = Done(Tool("Straightener", pages[0], 0, "Target", t => view.OnStraightenToolStart(), view.OnStraightenToolHover,
+            view.OnStraightenToolEnd), Finish(1));
+        ui.m_curlerTool = Done(Tool("Curler", pages[0], -200, "Target", t => view.OnCurlerToolStart(), view.OnCurlerToolHover,
+            view.OnCurlerToolEnd), Finish(2));
+        ui.m_colorTool = Done(Tool("Color", pages[1], 200, "Target", null, view.OnHairColorToolHover, view.OnHairColorToolEnd), Finish(3));
         var bangs = Btn("Bangs", pages[1], 0, 0, view.OnHairFrontToolClick, 120, 120).transform;
         Btn("Decorations", pages[1], 0, -200, ui.OnDecorationIconsShow, 120, 120);
         bench.m_toolTransforms = new[] { ui.m_scissorTool, ui.m_straightenTool, ui.m_curlerTool, ui.m_colorTool, bangs };
@@ -217,11 +220,7 @@ static partial class Scenes
         var (bench, pages) = Bench("MakeupBench", ui.transform, 2, ui.OnChangePage);
         ui.m_bench = bench.transform;
         ui.m_toolBench = bench;
-        Transform Finish(CollisionTriggerTool tool, int item)
-        {
-            tool.onActionDone.AddListener(t => { ui.MarkItemFinish(item); ui.ShowToolFinishTick(t.transform); });
-            return tool.transform;
-        }
+        Action<CollisionTriggerTool> Finish(int item) => t => { ui.MarkItemFinish(item); ui.ShowToolFinishTick(t.transform); };
         CollisionTriggerTool PaintTool(string name, Transform page, float y, string dragName, Action<CollisionTriggerTool> onStart,
             Action<CollisionTriggerTool> onHover, Action<CollisionTriggerTool> onEnd, params Collider2D[] zones)
         {
@@ -229,13 +228,13 @@ static partial class Scenes
             tool.gameObject.AddComponent<MakeupTool>();
             return tool;
         }
-        ui.m_browTool = Finish(PaintTool("1", pages[0], 280, "Target", t => ui.OnBrowToolStart(), null, null), 0);
-        ui.m_eyeshadowTool = Finish(PaintTool("2", pages[0], 140, "Target", t => { view.OnEyeshadowToolStart(t); ui.OnEyeShadowToolStart(); },
-            view.OnHoverEyeshadowZone, view.OnEyeshadowToolEnd, eyeshadowZone), 1);
-        ui.m_blushTool = Finish(PaintTool("3", pages[0], 0, "Target", t => ui.OnBlushToolStart(), null, null), 2);
-        ui.m_lipTool = Finish(PaintTool("4", pages[0], -140, "Image", t => { view.OnLipToolStart(t); ui.OnLipToolStart(); },
-            view.OnHoverLipZone, view.OnLipToolEnd, lipZone), 3);
-        ui.m_facepaintTool = Finish(PaintTool("5", pages[0], -280, "Target", t => ui.OnFacepaintToolStart(), null, null), 4);
+        ui.m_browTool = Done(PaintTool("1", pages[0], 280, "Target", t => ui.OnBrowToolStart(), null, null), Finish(0));
+        ui.m_eyeshadowTool = Done(PaintTool("2", pages[0], 140, "Target", t => { view.OnEyeshadowToolStart(t); ui.OnEyeShadowToolStart(); },
+            view.OnHoverEyeshadowZone, view.OnEyeshadowToolEnd, eyeshadowZone), Finish(1));
+        ui.m_blushTool = Done(PaintTool("3", pages[0], 0, "Target", t => ui.OnBlushToolStart(), null, null), Finish(2));
+        ui.m_lipTool = Done(PaintTool("4", pages[0], -140, "Image", t => { view.OnLipToolStart(t); ui.OnLipToolStart(); },
+            view.OnHoverLipZone, view.OnLipToolEnd, lipZone), Finish(3));
+        ui.m_facepaintTool = Done(PaintTool("5", pages[0], -280, "Target", t => ui.OnFacepaintToolStart(), null, null), Finish(4));
         ui.m_eyelashTool = PaintTool("6", pages[1], 280, "Image", t => ui.OnEyeLashToolStart(), null, null).transform;
         ui.m_lipColorfulTool = PaintTool("7", pages[1], 140, "Image", t => { view.OnLipToolStart(t); ui.OnLipColorfulToolStart(); },
             view.OnHoverLipZone, view.OnLipToolEnd, lipZone).transform;

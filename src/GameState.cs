@@ -122,6 +122,7 @@ public class GameState
             m_customIndexs[(int)side] = GetSubjectIndex();
         }
     }
+
     public int GetSubjectIndex() { return (int)m_subject + 1; }
     public string GetSubjectStr() { return GetSubjectStrByIndex(GetSubjectIndex()); }
     public string GetSubjectChar() { return GetSubjectCharByIndex(GetSubjectIndex()); }

@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// A paint canvas on the model. The renderer is a stand-in, so what is painted is kept as plain
-/// state: a grid of cells over the canvas, each holding the texture last painted on it, and the share
-/// of the canvas painted.
+/// state: a grid of cells over the canvas, each holding the texture last painted on it, and the
+/// share of the canvas painted.
 /// </summary>
 public class RenderTexturePainter : MonoBehaviour
 {
