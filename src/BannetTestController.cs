@@ -21,12 +21,17 @@ public class BannetTestController : MonoBehaviour
         {
             if (uniqueInstance == null)
             {
-                // This creates an instance with new rather than the scene component, so Start does
+                // With no component in the scene, this creates an instance with new, so Start does
                 // not run on it.
                 uniqueInstance = new BannetTestController();
             }
             return uniqueInstance;
         }
+    }
+
+    void Awake()
+    {
+        uniqueInstance = this;
     }
 
     void Start()

@@ -18,7 +18,7 @@ public class ConfigText
         m_catalogue = new List<List<string>>();
         m_dictionary = new Dictionary<string, string>();
 
-        TextAsset textAsset = (TextAsset)Resources.Load("StoryContentScripts/popup_text.csv", typeof(TextAsset));
+        TextAsset textAsset = (TextAsset)Resources.Load("StoryContentScripts/popup_text", typeof(TextAsset));
         // Splits on '\n' only, so a '\r' from CRLF line endings stays at the end of each line's
         // last field.
         var lines = textAsset.text.Split("\n"[0]);

@@ -131,6 +131,12 @@ public class GroundScroll : MonoBehaviour
         Vector3 currPos = Input.mousePosition;
         
         Vector3 deltaPos = currPos - prePos;
+        // Swipes shorter than 40 px keep the current direction and the speed unchanged.
+        if (Mathf.Abs(deltaPos.x) < 40)
+        {
+
+            return;
+        }
         // Dragging right makes later auto-scroll move right (the X change is -delta * direction).
         if (deltaPos.x > 0)
         {
@@ -143,12 +149,6 @@ public class GroundScroll : MonoBehaviour
         float nowTime = Time.time;
         float deltaTime = nowTime - m_preTouchTime;
 
-        // Swipes shorter than 40 px keep the current direction but leave the speed unchanged.
-        if (Mathf.Abs(deltaPos.x) < 40)
-        {
-
-            return;
-        }
 
 
         float speed = deltaPos.x / deltaTime;
@@ -284,14 +284,14 @@ public class GroundScroll : MonoBehaviour
             float scrollBlockLeftX = i * m_blockWidth + offsetX;
             float scrollBlockRightX = scrollBlockLeftX + m_blockWidth;
 
-            // The block under cx is re-centred only when it changes, so the layout is rebuilt once
-            // per crossing and not every frame.
+            // The layout is rebuilt only when cx crosses into another range, once per crossing and
+            // not every frame.
             if (cx >= scrollBlockLeftX && cx < scrollBlockRightX && m_bgPosIndex != i)
             {
                 m_bgPosIndex = i;
                 int len = m_blocks.Length;
-                // Sort indices rotate so block i gets len/2. With 3 blocks and i = 0, the blocks
-                // get 2, 0, 1.
+                // Sort indices rotate so block len-1-i, the one in view as the container moves
+                // the other way, gets len/2. With 3 blocks and i = 0, the blocks get 2, 0, 1.
                 int start = i - len / 2;
                 for (int j = 0; j < m_blocks.Length; j++)
                 {

@@ -382,7 +382,7 @@ public class HairUIController : BaseView
         yield return new WaitForSeconds(0.15f);
         m_secondBar.DOKill();
         yield return m_secondBar.GetComponent<RectTransform>().DOAnchorPosX(103f, 0.4f).WaitForCompletion();
-        m_secondBar.gameObject.SetActive(true);
+        m_secondBar.gameObject.SetActive(false);
     }
 
     public void OnHairFrontIconsShow()

@@ -638,10 +638,11 @@ public class HairViewController : BaseView
     }
 
     /// <summary>
-    /// Unlike straightening, the curler moves the dragged tool itself and shows no block layer.
+    /// Unlike straightening, the curler moves the dragged tool itself.
     /// </summary>
     private IEnumerator OnCurlerToolAnim(CollisionTriggerTool tool, bool left, int oldType)
     {
+        BlockLayer.Show("BlockLayer2");
         yield return new WaitForSeconds(0.0f);
         string soundId = AudioManager.Instance.PlayMusic("Sound/curl", 1f, true, false);
         Transform posTF = null;

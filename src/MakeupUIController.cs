@@ -437,10 +437,9 @@ public class MakeupUIController : BaseView
 	{
 		yield return new WaitForSeconds(0.15f);
 		m_secondBar.DOKill();
-		// X = 103 is the hidden position and X = -100 in ShowSecondBarAnim is the shown one. The
-		// object stays active, so only its position shows whether it is open.
+		// X = 103 is the hidden position and X = -100 in ShowSecondBarAnim is the shown one.
 		yield return m_secondBar.GetComponent<RectTransform>().DOAnchorPosX(103f, 0.4f).WaitForCompletion();
-		m_secondBar.gameObject.SetActive(value: true);
+		m_secondBar.gameObject.SetActive(value: false);
 	}
 
 	private void JumpTool(Transform toolTF)

@@ -34,10 +34,11 @@ public class MapTreePath : MonoBehaviour
 		if (!m_running)
 			return;
 
-		// Stops on elapsed time. The height is clamped each frame but may not reach its end value
-		// on the last frame.
+		// Stops on elapsed time, with the height at its end value.
 		if (Time.time - m_begin_time > m_animTime)
 		{
+			m_size.y = m_isGo ? m_allHeight : 0;
+			UpdateHeight ();
 			StopAnim ();
 			return;	
 		}

@@ -75,13 +75,13 @@ public class ToolHoverFade
         bool isFinish = false;
         if(m_isFade)
         {
-            // The threshold is checked against alpha, not progress. With the default 0.1, fading
-            // finishes below 0.1 alpha, but fading in finishes as soon as alpha is above 0.1.
+            // The threshold is the alpha left to go. With the default 0.1, fading finishes below
+            // 0.1 alpha and fading in above 0.9.
             isFinish = (tempColor.a < m_finishProgress);
         }
         else
         {
-            isFinish = (tempColor.a > m_finishProgress);
+            isFinish = (tempColor.a > 1 - m_finishProgress);
         }
 
         // m_isFinish makes the finish action fire once until Reset is called.

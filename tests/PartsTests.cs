@@ -118,6 +118,13 @@ public class PartsTests
         fade.Reset();
         fade.OnHover();
         Assert.True(fade.m_target.color.a > 0.9f);
+        // Fading in finishes at the same progress, near full alpha.
+        var fadeIn = new ToolHoverFade { m_target = fade.m_target, m_isFade = false };
+        fadeIn.m_progressFinishAction = () => finished++;
+        for (int i = 0; i < 30; i++) { Engine.Step(); fadeIn.OnHover(); }
+        Assert.Equal(1, finished);
+        for (int i = 0; i < 120; i++) { Engine.Step(); fadeIn.OnHover(); }
+        Assert.Equal(2, finished);
     });
 
     [Fact]
@@ -139,6 +146,20 @@ public class PartsTests
         Assert.NotEqual(order, string.Join(",", new[] { "Block_A", "Block_B", "Block_C" }.Select(b => Find(b).transform.localPosition.x)));
         Assert.Equal(5.12f, blocks[1] - blocks[0], 3);
         Assert.Equal(5.12f, blocks[2] - blocks[1], 3);
+        // A swipe to the right, below the lands, turns the scroll right; a tap there keeps it so.
+        void Swipe(float fromX, float toX)
+        {
+            Vector2 Point(float x) => Camera.main.WorldToScreenPoint(new Vector3(x, -3, 0));
+            for (int i = 0; i <= 10; i++) { Engine.SetPointer(Point(fromX + (toX - fromX) * i / 10), true); Engine.Step(); }
+            Engine.SetPointer(Point(toX), false);
+            Engine.Step();
+        }
+        Swipe(-2, 2);
+        Wait(2);
+        Swipe(0, 0);
+        x = container.position.x;
+        Wait(1);
+        Assert.True(container.position.x > x);
     });
 
     [Fact]

@@ -140,7 +140,7 @@ public class RuleTests
         Click("FacepaintIcons/5", 1);
         Assert.Equal(5, State.GetMatchCustomIndex(GameState.MatchType.Hair_decoration));
 
-        // The curler takes its tool over while it curls, with nothing blocking the bench.
+        // The curler takes its tool over while it curls, and a second drag then changes nothing.
         Click("BenchPrev", 1);
         var home = Find("Curler/Target").transform.position;
         Drag("Curler", "rightCollider", 0.5f);

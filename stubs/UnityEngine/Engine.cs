@@ -260,15 +260,17 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 
         /// <summary>Prefabs come from the templates the host registered, text from the files under
-        /// the resources folder; art and sound are blank placeholders named after their path.</summary>
+        /// the resources folder, named without their extension; art and sound are blank
+        /// placeholders named after their path.</summary>
         public static Object Load(string path, Type type)
         {
             if (cache.TryGetValue(type.Name + ":" + path, out var hit) && hit) return hit;
             Object result = null;
             if (type == typeof(TextAsset))
             {
-                string file = Path.Combine(Engine.resourcesFolder, path);
-                if (File.Exists(file)) result = new TextAsset(File.ReadAllText(file)) { name = path };
+                string folder = Path.Combine(Engine.resourcesFolder, Path.GetDirectoryName(path));
+                string file = Directory.Exists(folder) ? Directory.GetFiles(folder).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == Path.GetFileName(path)) : null;
+                if (file != null) result = new TextAsset(File.ReadAllText(file)) { name = path };
             }
             else if (type == typeof(Sprite)) result = Sprite.Placeholder(path);
             else if (type == typeof(Texture2D) || type == typeof(Texture)) result = new Texture2D(100, 100) { name = path };
