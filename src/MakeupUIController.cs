@@ -91,11 +91,11 @@ public class MakeupUIController : BaseView
 		switch (GameState.Instance.GetMode())
 		{
 		case GameState.Mode.Free:
-			m_menuList.ShowFinishBtn(show: true);
+			m_menuList.ShowFinishBtn(true);
 			break;
 		case GameState.Mode.Level:
-			m_menuList.ShowBackBtn(show: true);
-			m_menuList.ShowFinishBtn(show: false);
+			m_menuList.ShowBackBtn(true);
+			m_menuList.ShowFinishBtn(false);
 			break;
 		}
 		// Eyebrow and eyelash start on texture 1 and record index 1, so a match has a value before
@@ -117,19 +117,19 @@ public class MakeupUIController : BaseView
 		string browIconsName = "BrowIcons_" + GameState.Instance.GetSubjectChar();
 		// The prefab name ends in the subject character, so each character has its own icon set.
 		// If the load returns null, Instantiate throws before the bool check is reached.
-		RectTransform toolIconBar = UnityEngine.Object.Instantiate(Resources.Load<RectTransform>(browIconsName));
-		if ((bool)toolIconBar)
+		RectTransform browIcons = UnityEngine.Object.Instantiate(Resources.Load<RectTransform>(browIconsName));
+		if (browIcons)
 		{
-			toolIconBar.SetParent(base.transform);
+			browIcons.SetParent(transform);
 			// X = 1270 parks the bar off-screen until ShowSecondBar moves it under secondContent.
-			toolIconBar.localPosition = new Vector3(1270f, 0f, 0f);
-			toolIconBar.localScale = Vector3.one;
-			toolIconBar.name = "BrowIcons";
-			m_browIcons = toolIconBar;
+			browIcons.localPosition = new Vector3(1270f, 0f, 0f);
+			browIcons.localScale = Vector3.one;
+			browIcons.name = "BrowIcons";
+			m_browIcons = browIcons;
 			ToolIconButton[] browButtons = m_browIcons.GetComponentsInChildren<ToolIconButton>();
-			for (int m = 0; m < browButtons.Length; m++)
+			for (int i = 0; i < browButtons.Length; i++)
 			{
-				ToolIconButton iBtn = browButtons[m];
+				ToolIconButton iBtn = browButtons[i];
 				// iBtn is declared inside the loop, so each listener captures its own button and
 				// not the last one.
 				iBtn.onClickEvent.AddListener(delegate
@@ -139,18 +139,18 @@ public class MakeupUIController : BaseView
 			}
 		}
 		string eyelashIconsName = "EyelashIcons_" + GameState.Instance.GetSubjectChar();
-		RectTransform toolIconBar2 = UnityEngine.Object.Instantiate(Resources.Load<RectTransform>(eyelashIconsName));
-		if ((bool)toolIconBar2)
+		RectTransform eyelashIcons = UnityEngine.Object.Instantiate(Resources.Load<RectTransform>(eyelashIconsName));
+		if (eyelashIcons)
 		{
-			toolIconBar2.SetParent(base.transform);
-			toolIconBar2.localPosition = new Vector3(1270f, 0f, 0f);
-			toolIconBar2.localScale = Vector3.one;
-			toolIconBar2.name = "EyelashIcons";
-			m_eyelashIcons = toolIconBar2;
+			eyelashIcons.SetParent(transform);
+			eyelashIcons.localPosition = new Vector3(1270f, 0f, 0f);
+			eyelashIcons.localScale = Vector3.one;
+			eyelashIcons.name = "EyelashIcons";
+			m_eyelashIcons = eyelashIcons;
 			ToolIconButton[] eyelashButtons = m_eyelashIcons.GetComponentsInChildren<ToolIconButton>();
-			for (int n = 0; n < eyelashButtons.Length; n++)
+			for (int i = 0; i < eyelashButtons.Length; i++)
 			{
-				ToolIconButton iBtn = eyelashButtons[n];
+				ToolIconButton iBtn = eyelashButtons[i];
 				iBtn.onClickEvent.AddListener(delegate
 				{
 					OnEyeLashClick(iBtn.transform);
@@ -158,18 +158,18 @@ public class MakeupUIController : BaseView
 			}
 		}
 		string eyeshadowIconsName = "EyeshadowIcons_" + GameState.Instance.GetSubjectChar();
-		RectTransform toolIconBar3 = UnityEngine.Object.Instantiate(Resources.Load<RectTransform>(eyeshadowIconsName));
-		if ((bool)toolIconBar3)
+		RectTransform eyeshadowIcons = UnityEngine.Object.Instantiate(Resources.Load<RectTransform>(eyeshadowIconsName));
+		if (eyeshadowIcons)
 		{
-			toolIconBar3.SetParent(base.transform);
-			toolIconBar3.localPosition = new Vector3(1270f, 0f, 0f);
-			toolIconBar3.localScale = Vector3.one;
-			toolIconBar3.name = "EyeshadowIcons";
-			m_eyeshadowIcons = toolIconBar3;
+			eyeshadowIcons.SetParent(transform);
+			eyeshadowIcons.localPosition = new Vector3(1270f, 0f, 0f);
+			eyeshadowIcons.localScale = Vector3.one;
+			eyeshadowIcons.name = "EyeshadowIcons";
+			m_eyeshadowIcons = eyeshadowIcons;
 			ToolIconButton[] eyeshadowButtons = m_eyeshadowIcons.GetComponentsInChildren<ToolIconButton>();
-			for (int k = 0; k < eyeshadowButtons.Length; k++)
+			for (int i = 0; i < eyeshadowButtons.Length; i++)
 			{
-				ToolIconButton iBtn = eyeshadowButtons[k];
+				ToolIconButton iBtn = eyeshadowButtons[i];
 				iBtn.onClickEvent.AddListener(delegate
 				{
 					OnEyeShadowClick(iBtn.transform);
@@ -177,18 +177,18 @@ public class MakeupUIController : BaseView
 			}
 		}
 		string facepaintIconsName = "FacepaintIcons_" + GameState.Instance.GetSubjectChar();
-		RectTransform toolIconBar4 = UnityEngine.Object.Instantiate(Resources.Load<RectTransform>(facepaintIconsName));
-		if ((bool)toolIconBar4)
+		RectTransform facepaintIcons = UnityEngine.Object.Instantiate(Resources.Load<RectTransform>(facepaintIconsName));
+		if (facepaintIcons)
 		{
-			toolIconBar4.SetParent(base.transform);
-			toolIconBar4.localPosition = new Vector3(1270f, 0f, 0f);
-			toolIconBar4.localScale = Vector3.one;
-			toolIconBar4.name = "FacepaintIcons";
-			m_facepaintIcons = toolIconBar4;
+			facepaintIcons.SetParent(transform);
+			facepaintIcons.localPosition = new Vector3(1270f, 0f, 0f);
+			facepaintIcons.localScale = Vector3.one;
+			facepaintIcons.name = "FacepaintIcons";
+			m_facepaintIcons = facepaintIcons;
 			ToolIconButton[] facepaintButtons = m_facepaintIcons.GetComponentsInChildren<ToolIconButton>();
-			for (int l = 0; l < facepaintButtons.Length; l++)
+			for (int i = 0; i < facepaintButtons.Length; i++)
 			{
-				ToolIconButton iBtn = facepaintButtons[l];
+				ToolIconButton iBtn = facepaintButtons[i];
 				iBtn.onClickEvent.AddListener(delegate
 				{
 					OnFacepaintClick(iBtn.transform);
@@ -227,11 +227,11 @@ public class MakeupUIController : BaseView
 		// The next button shows only on the last page of the bench.
 		if (pageView.currentPage == pageView.totalPage)
 		{
-			m_menuList.ShowNextBtn(show: true);
+			m_menuList.ShowNextBtn(true);
 		}
 		else
 		{
-			m_menuList.ShowNextBtn(show: false);
+			m_menuList.ShowNextBtn(false);
 		}
 	}
 
@@ -269,29 +269,29 @@ public class MakeupUIController : BaseView
 	{
 		// The tool that comes in starts 220 units below its resting Y and rises back to it in 0.4
 		// s.
-		Transform transform = TransformKit.findChild(m_bench, showToolName);
-		Transform transform2 = TransformKit.findChild(m_bench, hideToolName);
-		if ((bool)transform2)
+		Transform showTool = TransformKit.findChild(m_bench, showToolName);
+		Transform hideTool = TransformKit.findChild(m_bench, hideToolName);
+		if (hideTool)
 		{
-			transform2.gameObject.SetActive(value: false);
+			hideTool.gameObject.SetActive(false);
 		}
-		if ((bool)transform)
+		if (showTool)
 		{
-			transform.gameObject.SetActive(value: true);
-			float y = transform.localPosition.y;
-			TransformKit.SetLocalPosY(transform, y - 220f);
-			transform.DOLocalMoveY(y, 0.4f);
+			showTool.gameObject.SetActive(true);
+			float y = showTool.localPosition.y;
+			TransformKit.SetLocalPosY(showTool, y - 220f);
+			showTool.DOLocalMoveY(y, 0.4f);
 		}
 	}
 
 	public void HideBenchTool(string hideToolName)
 	{
-		Transform transform = TransformKit.findChild(m_bench, hideToolName);
-		if ((bool)transform)
+		Transform hideTool = TransformKit.findChild(m_bench, hideToolName);
+		if (hideTool)
 		{
-			transform.gameObject.SetActive(value: true);
-			float x = transform.localPosition.x;
-			transform.DOLocalMoveX(x + 500f, 1f);
+			hideTool.gameObject.SetActive(true);
+			float x = hideTool.localPosition.x;
+			hideTool.DOLocalMoveX(x + 500f, 1f);
 		}
 	}
 
@@ -301,8 +301,8 @@ public class MakeupUIController : BaseView
 		// Ending any running tween keeps earlier show and hide moves from fighting over X. X = 220
 		// is shown and X = 1000 is off to the side.
 		tfWithControl.DOKill();
-		float num = (isShow ? 220f : 1000f);
-		tfWithControl.DOLocalMoveX(num, 0.6f).SetEase(Ease.InBack);
+		float targetPosX = isShow ? 220f : 1000f;
+		tfWithControl.DOLocalMoveX(targetPosX, 0.6f).SetEase(Ease.InBack);
 	}
 
 	public void ShowToolFinishTick(Transform tf)
@@ -317,30 +317,30 @@ public class MakeupUIController : BaseView
 
 	public void ShowSpaBenchTool(string showToolName, string hideToolName)
 	{
-		Transform transform = TransformKit.findChild(m_bench, showToolName);
-		Transform transform2 = TransformKit.findChild(m_bench, hideToolName);
-		if ((bool)transform2)
+		Transform showTool = TransformKit.findChild(m_bench, showToolName);
+		Transform hideTool = TransformKit.findChild(m_bench, hideToolName);
+		if (hideTool)
 		{
-			transform2.gameObject.SetActive(value: false);
+			hideTool.gameObject.SetActive(false);
 		}
 		// Unlike ShowBenchToolAndHideOther, this has no null check on the tool that is shown.
-		transform.gameObject.SetActive(value: true);
-		float y = transform.localPosition.y;
-		TransformKit.SetLocalPosY(transform, y - 220f);
-		transform.DOLocalMoveY(y, 0.4f);
+		showTool.gameObject.SetActive(true);
+		float y = showTool.localPosition.y;
+		TransformKit.SetLocalPosY(showTool, y - 220f);
+		showTool.DOLocalMoveY(y, 0.4f);
 	}
 
 	public IEnumerator SwitchMakeup()
 	{
 		yield return new WaitForSeconds(0.6f);
-		Transform benchTF = TransformKit.findChild(base.transform, "Bench");
-		Transform makeupBenchTF = TransformKit.findChild(base.transform, "MakeupBench");
+		Transform benchTF = TransformKit.findChild(transform, "Bench");
+		Transform makeupBenchTF = TransformKit.findChild(transform, "MakeupBench");
 		// The old bench is removed only after its slide-down has finished. The makeup bench is
 		// then placed at the same Y = -200 before it slides up.
 		yield return benchTF.GetComponent<RectTransform>().DOAnchorPosY(-200f, 0.4f).WaitForCompletion();
-		UnityEngine.Object.DestroyImmediate(benchTF.gameObject);
+		DestroyImmediate(benchTF.gameObject);
 		makeupBenchTF.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, -200f);
-		makeupBenchTF.gameObject.SetActive(value: true);
+		makeupBenchTF.gameObject.SetActive(true);
 		yield return makeupBenchTF.GetComponent<RectTransform>().DOAnchorPosY(100f, 0.4f).SetEase(Ease.InBack).WaitForCompletion();
 	}
 
@@ -397,11 +397,11 @@ public class MakeupUIController : BaseView
 		GameAudio.Instance.PlaySidebar();
 		m_curBarShowing = bar;
 		m_secondBar.DOKill();
-		m_secondBar.gameObject.SetActive(value: true);
+		m_secondBar.gameObject.SetActive(true);
 		// The second bar holds one icon set at a time. The old set is moved back under this view,
 		// sent far off-screen and turned off, so the next ShowSecondBarAnim can reuse it.
 		ClearSecondBarContent();
-		bar.gameObject.SetActive(value: true);
+		bar.gameObject.SetActive(true);
 		bar.SetParent(secondContent);
 		bar.localScale = Vector3.one;
 		// Starts the bar 30% of its own height above its resting place; the OutBack tween at the
@@ -418,10 +418,10 @@ public class MakeupUIController : BaseView
 	{
 		if (secondContent.childCount > 0)
 		{
-			RectTransform rectTransform = secondContent.GetChild(0) as RectTransform;
-			rectTransform.SetParent(base.transform);
-			rectTransform.anchoredPosition = new Vector2(2000f, 2000f);
-			rectTransform.gameObject.SetActive(value: false);
+			RectTransform content = secondContent.GetChild(0) as RectTransform;
+			content.SetParent(transform);
+			content.anchoredPosition = new Vector2(2000f, 2000f);
+			content.gameObject.SetActive(false);
 		}
 	}
 
@@ -439,7 +439,7 @@ public class MakeupUIController : BaseView
 		m_secondBar.DOKill();
 		// X = 103 is the hidden position and X = -100 in ShowSecondBarAnim is the shown one.
 		yield return m_secondBar.GetComponent<RectTransform>().DOAnchorPosX(103f, 0.4f).WaitForCompletion();
-		m_secondBar.gameObject.SetActive(value: false);
+		m_secondBar.gameObject.SetActive(false);
 	}
 
 	private void JumpTool(Transform toolTF)
@@ -447,7 +447,7 @@ public class MakeupUIController : BaseView
 		toolTF.DOKill();
 		// The tool hops twice back to its local origin in 0.75 s, to show that a new style was
 		// loaded.
-		toolTF.DOLocalJump(new Vector3(0f, 0f, 0f), 30f, 2, 0.75f).SetEase(Ease.Linear);
+		toolTF.DOLocalJump(Vector3.zero, 30f, 2, 0.75f).SetEase(Ease.Linear);
 	}
 
 	public void OnBrowToolStart()
@@ -466,17 +466,16 @@ public class MakeupUIController : BaseView
 		GameAudio.Instance.PlayRandomSound();
 		JumpTool(TransformKit.findChild(m_browTool, "Target"));
 		// Icon objects are named by a zero-based number, and the texture files start at 1, so icon
-		// "0" loads 1.png. If int.Parse returns -1, num is 0 and the per-character original brow
-		// is loaded.
-		int num = int.Parse(tf.name) + 1;
-		string url = null;
-		url = ((num != 0) ? ("Makeup/eyebrow/" + GameState.Instance.GetSubjectStr() + "/" + num + ".png") : ("Makeup/eyebrow/original" + GameState.Instance.GetCharaterIndex() + ".png"));
-		GameState.Instance.SetMatchCustomIndex(GameState.MatchType.Makeup_eyebrow, num);
+		// "0" loads 1.png. An icon named "-1" gives index 0, which loads the per-character original
+		// brow.
+		int index = int.Parse(tf.name) + 1;
+		string url = (index != 0) ? ("Makeup/eyebrow/" + GameState.Instance.GetSubjectStr() + "/" + index + ".png") : ("Makeup/eyebrow/original" + GameState.Instance.GetCharaterIndex() + ".png");
+		GameState.Instance.SetMatchCustomIndex(GameState.MatchType.Makeup_eyebrow, index);
 		StartCoroutine(LoadTexture(url, delegate(Texture2D obj)
 		{
 			// The original brow is painted onto the canvas straight away, not left for the child
 			// to scribble on.
-			if (num != 0)
+			if (index != 0)
 			{
 				m_browTool.GetComponent<MakeupTool>().sourceTex = obj;
 			}
@@ -515,9 +514,9 @@ public class MakeupUIController : BaseView
 	{
 		GameAudio.Instance.PlayRandomSound();
 		JumpTool(TransformKit.findChild(m_eyelashTool, "Image"));
-		int num = int.Parse(tf.name) + 1;
-		GameState.Instance.SetMatchCustomIndex(GameState.MatchType.Makeup_eyelash, num);
-		string url = "Makeup/eyelash/" + GameState.Instance.GetSubjectStr() + "/" + num + ".png";
+		int index = int.Parse(tf.name) + 1;
+		GameState.Instance.SetMatchCustomIndex(GameState.MatchType.Makeup_eyelash, index);
+		string url = "Makeup/eyelash/" + GameState.Instance.GetSubjectStr() + "/" + index + ".png";
 		StartCoroutine(LoadTexture(url, delegate(Texture2D obj)
 		{
 			m_eyelashTool.GetComponent<MakeupTool>().sourceTex = obj;
@@ -533,11 +532,11 @@ public class MakeupUIController : BaseView
 	{
 		GameAudio.Instance.PlayRandomSound();
 		JumpTool(TransformKit.findChild(m_eyeshadowTool, "Target"));
-		int num = int.Parse(tf.name) + 1;
-		GameState.Instance.SetMatchCustomIndex(GameState.MatchType.Makeup_eyeshadow, num);
-		string text = "Makeup/eyeshadow/" + GameState.Instance.GetSubjectStr() + "/" + num + ".png";
-		Debug.Log("####  url  ####" + text);
-		StartCoroutine(LoadTexture(text, delegate(Texture2D obj)
+		int index = int.Parse(tf.name) + 1;
+		GameState.Instance.SetMatchCustomIndex(GameState.MatchType.Makeup_eyeshadow, index);
+		string url = "Makeup/eyeshadow/" + GameState.Instance.GetSubjectStr() + "/" + index + ".png";
+		Debug.Log("####  url  ####" + url);
+		StartCoroutine(LoadTexture(url, delegate(Texture2D obj)
 		{
 			m_eyeshadowTool.GetComponent<MakeupTool>().sourceTex = obj;
 		}));
@@ -557,10 +556,10 @@ public class MakeupUIController : BaseView
 	{
 		GameAudio.Instance.PlayRandomSound();
 		JumpTool(TransformKit.findChild(m_blushTool, "Target"));
-		int num = int.Parse(tf.name) + 1;
-		GameState.Instance.SetMatchCustomIndex(GameState.MatchType.Makeup_blusher, num);
+		int index = int.Parse(tf.name) + 1;
+		GameState.Instance.SetMatchCustomIndex(GameState.MatchType.Makeup_blusher, index);
 		// Unlike the other styles, blusher textures are not split by subject.
-		string url = "Makeup/blusher/" + num + ".png";
+		string url = "Makeup/blusher/" + index + ".png";
 		StartCoroutine(LoadTexture(url, delegate(Texture2D obj)
 		{
 			m_blushTool.GetComponent<MakeupTool>().sourceTex = obj;
@@ -581,9 +580,9 @@ public class MakeupUIController : BaseView
 	{
 		GameAudio.Instance.PlayRandomSound();
 		JumpTool(TransformKit.findChild(m_facepaintTool, "Target"));
-		int num = int.Parse(tf.name) + 1;
-		GameState.Instance.SetMatchCustomIndex(GameState.MatchType.Makeup_facepaint, num);
-		string url = "Makeup/facepaint/" + GameState.Instance.GetSubjectStr() + "/" + num + ".png";
+		int index = int.Parse(tf.name) + 1;
+		GameState.Instance.SetMatchCustomIndex(GameState.MatchType.Makeup_facepaint, index);
+		string url = "Makeup/facepaint/" + GameState.Instance.GetSubjectStr() + "/" + index + ".png";
 		StartCoroutine(LoadTexture(url, delegate(Texture2D obj)
 		{
 			m_facepaintTool.GetComponent<MakeupTool>().sourceTex = obj;
@@ -599,12 +598,12 @@ public class MakeupUIController : BaseView
 	{
 		GameAudio.Instance.PlayRandomSound();
 		JumpTool(TransformKit.findChild(m_lipTool, "Image"));
-		int num = int.Parse(tf.name) + 1;
-		GameState.Instance.SetMatchCustomIndex(GameState.MatchType.Makeup_lip, num);
+		int index = int.Parse(tf.name) + 1;
+		GameState.Instance.SetMatchCustomIndex(GameState.MatchType.Makeup_lip, index);
 		// Plain lip and colorful lip exclude each other: choosing one records -1 for the other
 		// match type.
 		GameState.Instance.SetMatchCustomIndex(GameState.MatchType.Makeup_lipcolorful, -1);
-		string url = "Makeup/lip/normal/" + num + ".png";
+		string url = "Makeup/lip/normal/" + index + ".png";
 		StartCoroutine(LoadTexture(url, delegate(Texture2D obj)
 		{
 			m_lipTool.GetComponent<MakeupTool>().sourceTex = obj;
@@ -625,11 +624,11 @@ public class MakeupUIController : BaseView
 	{
 		GameAudio.Instance.PlayRandomSound();
 		JumpTool(TransformKit.findChild(m_lipColorfulTool, "Image"));
-		int num = int.Parse(tf.name) + 1;
+		int index = int.Parse(tf.name) + 1;
 		// Same rule as OnLipClick, in reverse: the plain lip choice is cleared.
 		GameState.Instance.SetMatchCustomIndex(GameState.MatchType.Makeup_lip, -1);
-		GameState.Instance.SetMatchCustomIndex(GameState.MatchType.Makeup_lipcolorful, num);
-		string url = "Makeup/lip/colorful/" + num + ".png";
+		GameState.Instance.SetMatchCustomIndex(GameState.MatchType.Makeup_lipcolorful, index);
+		string url = "Makeup/lip/colorful/" + index + ".png";
 		StartCoroutine(LoadTexture(url, delegate(Texture2D obj)
 		{
 			m_lipColorfulTool.GetComponent<MakeupTool>().sourceTex = obj;
@@ -660,9 +659,9 @@ public class MakeupUIController : BaseView
 		}
 		// Inactive buttons are included, because icon sets that are not in the side bar are turned
 		// off.
-		foreach (ToolIconButton item in icons.GetComponentsInChildren<ToolIconButton>(includeInactive: true))
+		foreach (ToolIconButton item in icons.GetComponentsInChildren<ToolIconButton>(true))
 		{
-			item.Unlock(showEffect: false);
+			item.Unlock(false);
 		}
 	}
 }
