@@ -262,42 +262,42 @@ public class MenuController : BaseView
 
 	public void ShowFinishButton()
 	{
-		Transform transform = TransformKit.findChild(this.transform, "Btn_finish");
-		if (transform)
+		Transform finishBtn = TransformKit.findChild(transform, "Btn_finish");
+		if (finishBtn)
 		{
 			// Only the first reveal plays the sound, particle and jump; repeat calls do nothing
 			// more.
-			if (!transform.gameObject.activeSelf)
+			if (!finishBtn.gameObject.activeSelf)
 			{
-				transform.gameObject.SetActive(true);
+				finishBtn.gameObject.SetActive(true);
 				AudioManager.Instance.PlaySoundEffect("UI/key_unlock", 1f);
 
 				Transform particle = Transform.Instantiate(Resources.Load<Transform>("IconParticle"));
-				particle.transform.SetParent(transform);
+				particle.transform.SetParent(finishBtn);
 				particle.transform.localScale = Vector3.one;
 				particle.transform.localPosition = Vector3.zero;
 				// The particle is destroyed after 3 seconds so repeated reveals do not pile up
 				// effects.
 				Destroy(particle.gameObject, 3.0f);
 
-				transform.DOLocalJump(transform.localPosition + new Vector3(0, 0, 0), 20, 2, 1.0f).SetEase(Ease.Linear);
+				finishBtn.DOLocalJump(finishBtn.localPosition, 20, 2, 1.0f).SetEase(Ease.Linear);
 			}
 		}
 
 		// Home is hidden whenever finish is shown, even if finish was already visible.
-		Transform transform2 = TransformKit.findChild(this.transform, "Btn_home");
-		if (transform2)
+		Transform homeBtn = TransformKit.findChild(transform, "Btn_home");
+		if (homeBtn)
 		{
-			transform2.gameObject.SetActive(false);
+			homeBtn.gameObject.SetActive(false);
 		}
 	}
 
 	public void HideFinishButton()
 	{
-		Transform transform = TransformKit.findChild(this.transform, "Btn_finish");
-		if (transform)
+		Transform finishBtn = TransformKit.findChild(transform, "Btn_finish");
+		if (finishBtn)
 		{
-			transform.gameObject.SetActive(false);
+			finishBtn.gameObject.SetActive(false);
 		}
 	}
 }
