@@ -217,7 +217,6 @@ public class HairViewController : BaseView
     
     private void SetActiveTool(Transform tf, bool active = true, bool animate = false)
     {
-        var tool = tf.GetComponent<CollisionTriggerTool>();
         tf.GetComponent<Image>().raycastTarget = active;
     }
 

@@ -42,12 +42,12 @@ public class MakeupViewController : BaseView
 
     private void BindingObjs()
     {
-        m_subjectBg = base.transform.findChild("Bg->Subject_bg");
-        m_dressupModel = base.transform.findChild("Dressup");
+        m_subjectBg = transform.findChild("Bg->Subject_bg");
+        m_dressupModel = transform.findChild("Dressup");
         m_makeup = m_dressupModel.findChild("Makeup");
         // Brow and eyelash canvases exist only when the model has a HairModel child; otherwise
         // those tools keep whatever canvas they had.
-        Transform hairModel = (m_makeup.findChild("HairModel"));
+        Transform hairModel = m_makeup.findChild("HairModel");
         if (hairModel != null)
         {
             m_browPaintCanvas = hairModel.findChild("Content->ModelSkin->makeup->EyeBrowPaintCanvas").GetComponent<RenderTexturePainter>();
@@ -81,7 +81,7 @@ public class MakeupViewController : BaseView
             GameObject model = GameManager.Instance.savedModel;
             // Scale and position are reset after re-parenting because the saved copy was parked at
             // x = 3000 and inactive.
-            model.transform.parent = base.transform;
+            model.transform.parent = transform;
             model.transform.localScale = Vector3.one;
             model.transform.localPosition = Vector3.zero;
             model.SetActive(true);
@@ -89,7 +89,7 @@ public class MakeupViewController : BaseView
         if (GameManager.Instance.savedSubjectBg != null)
         {
             GameObject bg = GameManager.Instance.savedSubjectBg;
-            bg.transform.parent = base.transform.findChild("Bg");
+            bg.transform.parent = transform.findChild("Bg");
             bg.transform.localScale = Vector3.one;
             bg.transform.localPosition = Vector3.zero;
             bg.SetActive(true);
@@ -128,12 +128,10 @@ public class MakeupViewController : BaseView
         GameAudio.Instance.PlayToolComplete();
     }
     /// <summary>
-    /// The tool and animate arguments are not used; only raycastTarget changes.
+    /// The animate argument is not used; only raycastTarget changes.
     /// </summary>
     void SetActiveTool(Transform tf, bool active = true, bool animate = false)
     {
-        CollisionTriggerTool tool = tf.GetComponent<CollisionTriggerTool>();
-
         //将下层工具标记成不可点击，拿到最上层时再将其转为可点击状态
         //更有助于Raycast点击射线的处理，保证只会射线前端第一个碰撞体。
         tf.GetComponent<Image>().raycastTarget = active;
@@ -325,7 +323,7 @@ public class MakeupViewController : BaseView
 
     protected override Vector2 GetSaveImageZoneSize()
     {
-        Transform maskTF = base.transform.findChild("Makeup->SaveImageZone");
+        Transform maskTF = transform.findChild("Makeup->SaveImageZone");
         Transform p1 = maskTF.findChild("p1");
         Transform p2 = maskTF.findChild("p2");
         Vector3 p1Pos = p1.localPosition;
@@ -337,6 +335,6 @@ public class MakeupViewController : BaseView
 
     protected override Transform GetSaveImageContainer()
     {
-        return base.transform.findChild("Makeup");
+        return transform.findChild("Makeup");
     }
 }
