@@ -57,8 +57,8 @@ public class SelectCharaterUIController : BaseView
     public void UnlockLevels()
     {
         var tsItems = TransformKit.findChild(transform, "Charaters");
-        var tsTimes = tsItems.GetComponentsInChildren<UITouchLock3>(true);
-        foreach (var ts in tsTimes)
+        var touchLocks = tsItems.GetComponentsInChildren<UITouchLock3>(true);
+        foreach (var ts in touchLocks)
         {
             if (ts.iapShopType == IapPopup.IapShopType.Full_Level)
             {
